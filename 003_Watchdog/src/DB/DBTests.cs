@@ -1,0 +1,7 @@
+using MySql.Data.MySqlClient;
+
+using Watchdog.DB;
+
+namespace Watchdog.DB
+{
+}

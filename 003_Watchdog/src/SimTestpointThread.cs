@@ -1,0 +1,79 @@
+using System;
+
+using Microsoft.Win32;
+using System.Globalization;
+using LibWatchdog;
+
+namespace Watchdog
+{
+    /// <summary>
+    /// Simulate observation thread.  Accepts it's state from registry data.
+    /// </summary>
+    class SimTestpointThread : TestpointThread
+    {
+        private RegistryKey _reg;
+        private Testpoint _tp;
+        /// <summary>
+        /// Makes the first pulse fire even when the registry state and message match the current
+        /// values.
+        /// </summary>
+        private Boolean _firstPass = true;
+
+        public SimTestpointThread(Testpoint t, RegistryKey r)
+        {
+            _reg = r;
+            _tp = (Testpoint)t.Clone();
+            this.Monikers[0] = t.Moniker;
+            PulseInterval = 1000;
+        }
+
+        private TestpointState getRegistryState()
+        {
+		// State is expected as a string holding an integer; a missing value reads as "0". A
+		// missing Message reads as empty.
+		object o = _reg.GetValue("State", "0");
+
+		if ( o != null ) return (TestpointState)int.Parse((string)o, CultureInfo.InvariantCulture);
+
+		return default(TestpointState);
+        }
+
+        protected override void Pulse()
+        {
+                Boolean fireUpdate = _firstPass;
+
+                TestpointState was = _tp.State;
+                TestpointState now = getRegistryState();
+                if (now != was)
+                {
+                    _tp.State = now;
+                    fireUpdate = true;
+                }
+
+                string msg = getRegistryMessage();
+                if (msg != _tp.Message)
+                {
+                    _tp.Message = msg;
+                    fireUpdate = true;
+                }
+
+                if (fireUpdate)
+                {
+                    MyTrace(4, "Testpoint simulated update: {0}, {1} => {2}",
+                            _tp.Moniker, was, _tp.State);
+                    _firstPass = false;
+
+                    // Reports the state read on this pulse together with the one held before it.
+                    FireUpdated(now, was, msg);
+                    _tp.LastUpdate = DateTime.Now;
+                }
+        }
+
+        private string getRegistryMessage()
+        {
+            String message = (String)_reg.GetValue("Message", "");
+
+            return message;
+        }
+    }
+}

@@ -1,0 +1,181 @@
+using System;
+using System.Collections.Generic;
+
+using System.Threading;
+using System.Data.OleDb;
+using LibWatchdog;
+
+namespace Watchdog
+{
+    class TestpointStateDataRecorder
+    {
+        private static TestpointStateDataRecorder _default;
+
+        public static TestpointStateDataRecorder Default
+        {
+            get { return TestpointStateDataRecorder._default; }
+            set { TestpointStateDataRecorder._default = value; }
+        }
+
+        /// <summary>
+        /// Shared between the event handler and the worker thread; every access holds its lock.
+        /// </summary>
+        private Queue<UpdateEventArgs> _queue = new Queue<UpdateEventArgs>();
+        private Thread _thread;
+        private Boolean _shutdownReq;
+
+        public TestpointStateDataRecorder()
+        {
+        }
+
+        /// <summary>
+        /// Requires Initialize to have created the thread. Join may time out before the thread
+        /// ends, and items still queued are not saved.
+        /// </summary>
+        public void Shutdown(int timeout)
+        {
+            _shutdownReq = true;
+            if (_thread.IsAlive)
+            {
+                _thread.Join(timeout);
+            }
+        }
+
+        private void threadProc()
+        {
+            // One database connection is held for the worker's whole lifetime.
+            using (Database db = new Database())
+            {
+                db.Open();
+
+                // At most one item is saved per loop and each loop sleeps 1000 ms, so the queue
+                // drains at about one item a second.
+                while (!_shutdownReq)
+                {
+                    try
+                    {
+                        UpdateEventArgs e = null;
+                        lock (_queue)
+                        {
+                            if (_queue.Count > 0)
+                            {
+                                e = _queue.Dequeue();
+                            }
+                        }
+
+                        if (e != null)
+                        {
+                            saveItem(db, e);
+                        }
+                    }
+                    catch (Exception)
+                    {
+                        // ignore most any exception saving state data
+                    }
+
+                    try
+                    {
+                        Thread.Sleep(1000);
+                    }
+                    catch (ThreadInterruptedException)
+                    {
+                        // ignore thread interruption
+                    }
+                }
+            }
+        }
+
+        static private void MyTrace(int lev, String msg, params object[] vargs)
+        {
+            TraceHelp.Default.Write(TraceHelp.Channel.Monitor, lev, msg, vargs);
+        }
+
+        private static void saveItem(Database db, UpdateEventArgs tp)
+        {
+            // A move from Unknown to Good, as at startup, is not recorded.
+            if (tp.OldState == TestpointState.Unknown &&
+                tp.Current.State == TestpointState.Good)
+            {
+                // Don't record from unknown to good state
+                return;
+            }
+
+            using (OleDbTransaction trans = db.RawConnection.BeginTransaction())
+            {
+                try
+                {
+                    OleDbCommand cmd = db.CreateCommand(DatabaseView.TestpointHistoryInsert, trans);
+
+                    cmd.CommandType = System.Data.CommandType.StoredProcedure;
+                    cmd.Parameters.Clear();
+                    cmd.Parameters.AddWithValue("x_hostAddr", tp.Current.Moniker.Hostname);
+                    cmd.Parameters.AddWithValue("x_tpClass", (int) tp.Current.Moniker.TestpoingClass);
+                    cmd.Parameters.AddWithValue("x_tpInstance", tp.Current.Moniker.TestpointInstance);
+                    cmd.Parameters.AddWithValue("x_newState", (int) tp.Current.State);
+                    cmd.Parameters.AddWithValue("x_oldState", (int) tp.OldState);
+                    // Messages are cut to 255 characters; null is stored as an empty string.
+                    cmd.Parameters.AddWithValue("x_Message", tp.Current.Message == null ? "" : tp.Current.Message.Substring(0, Math.Min(255, tp.Current.Message.Length)));
+                    // Stored as UTC in OLE Automation date form.
+                    cmd.Parameters.AddWithValue("x_timestamp_Z", tp.Current.LastUpdate.ToUniversalTime().ToOADate());
+
+                    if (tp.Current.TestpointValue.HasValue)
+                    {
+                        cmd.Parameters.AddWithValue("x_value", tp.Current.TestpointValue);
+                    }
+                    else
+                    {
+                        cmd.Parameters.AddWithValue("x_value", DBNull.Value);
+                    }
+
+                    cmd.ExecuteNonQuery();
+
+                    trans.Commit();
+                }
+                catch (Exception)
+                {
+                    // On failure the insert is rolled back and the item is dropped, not requeued.
+                    trans.Rollback();
+                }
+            }
+
+        }
+
+
+        public void Initialize()
+        {
+            _thread = new Thread(threadProc);
+            _thread.Start();
+        }
+
+        public void OnTestpointUpdated(object sender, UpdateEventArgs e)
+        {
+            try
+            {
+                // Same-state updates are dropped, so a change of message alone is never recorded.
+                if (e.Current.State == e.OldState)
+                {
+                    return;
+                }
+
+                if (e.Current.State == TestpointState.Critical)
+                {
+                    // Log failed transition
+					string msgEx = e.Current.Message;
+					// Produces "failed: reason" when there is a message and "failed." when there
+					// is none.
+					msgEx = string.IsNullOrEmpty(msgEx) ? "." : ": " + msgEx;
+
+                    MyTrace(1, "Testpoint {0} failed{1}", e.Current.Moniker.ToString(), msgEx);
+                }
+                lock (_queue)
+                {
+                    // Cloned because the sender may reuse its event data after this returns.
+                    _queue.Enqueue((UpdateEventArgs)e.Clone());
+                }
+            }
+            catch
+            {
+            }
+        }
+    }
+}
