@@ -2,12 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Windows.Forms;
-using TraceHelp;
 
 using System.IO;
 using System.Globalization;
-
-using Toolkit;
 
 namespace LibWatchdog
 {
@@ -50,7 +47,7 @@ namespace LibWatchdog
       return false;
     }
 
-    public void Write(ApplicationID app, string message)
+    public void Write(TraceHelp.ApplicationID app, string message)
     {
       string line = string.Format(CultureInfo.InvariantCulture,
         "{0}\t{1}", app, message);

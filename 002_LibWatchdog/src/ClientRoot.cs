@@ -10,8 +10,6 @@ using System.Threading;
 using System.Xml.Serialization;
 
 
-using TraceHelp;
-using Toolkit;
 
 namespace LibWatchdog
 {
@@ -48,6 +46,7 @@ namespace LibWatchdog
   {
     public const string ChannelName = "8e6WatchdogService/clientRoot";
     static IpcServerChannel _servChan;
+    static IpcClientChannel _clientChan;
     public static Uri ChannelUrl => new Uri("ipc://" + ChannelName);
     public void InitializeService()
     {
@@ -97,13 +96,13 @@ namespace LibWatchdog
         //The client side channel is only created once
         //per AppDomain
         IpcClientChannel chan;
-        chan = (IpcClientChannel)ChannelServices.GetChannel("ipc client");
+        chan = _clientChan;
         if (chan == null) {
-          chan = new IpcClientChannel();
+          chan = _clientChan = new IpcClientChannel();
           ChannelServices.RegisterChannel(chan, false);
         }
         //simply get the object from the server's well know name
-        object o = Activator.GetObject(typeof(ClientRoot), ChannelUrl.AbsoluteUri);
+        object o = Activator.GetObject(typeof(ClientRoot), "ipc://" + ChannelName);
         return (ClientRoot)o;
       }
     }

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Data.OleDb;
+using MySql.Data.MySqlClient;
 
 namespace LibWatchdog
 {
@@ -218,12 +218,12 @@ namespace LibWatchdog
             }
 
             //  This is the shared storage procedure; requires Item.State is set via property on entry
-            using (OleDbTransaction trans = db.RawConnection.BeginTransaction())
+            using (MySqlTransaction trans = db.RawConnection.BeginTransaction())
             {
                 try
                 {
                     // The command is bound to the transaction, and execCreateUpdate commits it.
-                    OleDbCommand cmd = db.CreateCommand((DatabaseView)action, trans);
+                    MySqlCommand cmd = db.CreateCommand((DatabaseView)action, trans);
                     execCreateUpdate(db, trans, cmd);
                     // AcceptChanges runs only after the commit, so a failed write leaves the row
                     // marked dirty for the next try.
@@ -240,7 +240,7 @@ namespace LibWatchdog
 
 
         // Write the thing
-        private void execCreateUpdate(Database db, OleDbTransaction trans, OleDbCommand cmd)
+        private void execCreateUpdate(Database db, MySqlTransaction trans, MySqlCommand cmd)
         {
             // The parameter order here must match the order expected by the create and update
             // queries. HAID is never sent.

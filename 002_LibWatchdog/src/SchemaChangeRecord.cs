@@ -24,7 +24,7 @@ namespace LibWatchdog
         /// </summary>
         /// <param name="db">Database object</param>
         /// <param name="trans">Current transaction, could be null</param>
-        public void ExecSqlCommands(Database db, System.Data.OleDb.OleDbTransaction trans)
+        public void ExecSqlCommands(Database db, MySql.Data.MySqlClient.MySqlTransaction trans)
         {
             if (db == null)
                 throw new ArgumentNullException("db");

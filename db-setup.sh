@@ -1,0 +1,14 @@
+#!/bin/bash
+# Starts MariaDB if it is not running, loads the watchdog schema (a clean database), the
+# program's account, and the stand-in reporting data of the appliances.
+set -e
+cd "$(dirname "$0")"
+if ! mysqladmin ping --silent 2>/dev/null; then
+  service mariadb start >/dev/null 2>&1 || { (mysqld_safe >/dev/null 2>&1 &); }
+  for i in $(seq 1 30); do mysqladmin ping --silent 2>/dev/null && break; sleep 1; done
+fi
+mysql < 002_LibWatchdog/sql/wd_data.sql
+mysql -e "CREATE USER IF NOT EXISTS 'wdservice'@'%' IDENTIFIED BY 'wdservice';
+          GRANT ALL ON wd_data.* TO 'wdservice'@'%'; FLUSH PRIVILEGES;"
+for f in stubs/*.sql; do [ -e "$f" ] && mysql < "$f"; done
+exit 0
