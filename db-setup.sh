@@ -3,9 +3,9 @@
 # program's account, and the stand-in reporting data of the appliances.
 set -e
 cd "$(dirname "$0")"
-if ! mysqladmin ping --silent 2>/dev/null; then
+if ! mysqladmin ping --silent >/dev/null 2>&1; then
   service mariadb start >/dev/null 2>&1 || { (mysqld_safe >/dev/null 2>&1 &); }
-  for i in $(seq 1 30); do mysqladmin ping --silent 2>/dev/null && break; sleep 1; done
+  for i in $(seq 1 30); do mysqladmin ping --silent >/dev/null 2>&1 && break; sleep 1; done
 fi
 mysql < 002_LibWatchdog/sql/wd_data.sql
 mysql -e "CREATE USER IF NOT EXISTS 'wdservice'@'%' IDENTIFIED BY 'wdservice';

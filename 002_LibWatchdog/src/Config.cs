@@ -35,7 +35,8 @@ namespace LibWatchdog
 
         private static string setting(string name, string defaultValue)
         {
-            return ConfigurationManager.AppSettings[name] ?? defaultValue;
+            string value = ConfigurationManager.AppSettings[name] ?? defaultValue;
+            return name.EndsWith("Dir") ? System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, value) : value;
         }
 
         /// <summary>

@@ -98,7 +98,9 @@ namespace Watchdog
                         // checked again on the next qualifying pulse.
                         if (sb.Length > 0)
                         {
-                            AdminEmail.Default.SendMail(string.Format(CultureInfo.InvariantCulture, Properties.Resources.EmailAlert, Environment.MachineName), sb.ToString(), null);
+                            AdminEmail.Default.SendMail(string.Format(CultureInfo.InvariantCulture, Properties.Resources.EmailAlert, Environment.MachineName,
+                                _cfg.NotifyOptions.Email.SenderAddress, _cfg.NotifyOptions.Email.Recipient, Environment.MachineName,
+                                queuefilenames.Length, _cfg.NotifyOptions.Email.ServerAddress), sb.ToString(), null);
                             _state.LastNotificationTime = DateTime.Now;
                             _state.Save();
                         }

@@ -16,7 +16,7 @@ namespace Watchdog
 		private int warnCounter = 0;
 		private int okCounter = 0;
         private IP_Help _ipHelp = new IP_Help();
-        private TestpointState _state = TestpointState.Setup;
+        private TestpointState _state = TestpointState.Unknown;
 
         /// <summary>
         /// PulseInterval is in milliseconds. For example, TestFreqSeconds = 30 gives 30000.
@@ -36,7 +36,7 @@ namespace Watchdog
 			{
 				for (int i = 0, c = _testUrls.Length; i < c; i++)
 				{
-					_Uris[i] = new Uri(_testUrls[i]);
+					_Uris[i] = new UriBuilder(_testUrls[i]).Uri;
 				}
 			}
 			catch (UriFormatException e)
@@ -81,7 +81,7 @@ namespace Watchdog
 							if (string.IsNullOrEmpty(blockHost) == false && _ipHelp.IsSameHost(blockHost, host))
 							{
                                 // the hosts are blocked
-								resultState = TestpointState.Ok;
+								resultState = TestpointState.OK;
 								message = String.Empty;
 								// HA runs only if the unit has HA rows and no queued task, and
 								// isNode found a row in Node state.
@@ -90,14 +90,14 @@ namespace Watchdog
 								    // node is working, do HA if needed.
                                     if ((okCounter = okCounter + 1) >= 1 && !doHA(ref message, ref resultState, false))
                                     {
-                                        resultState = TestpointState.Failover;
+                                        resultState = TestpointState.HA;
                                     }
 								}
 							}
 							else
 							{
 								// block but blocked by others.
-								resultState = TestpointState.Setup;
+								resultState = TestpointState.Unknown;
 								message = String.Format(CultureInfo.InvariantCulture, Properties.Resources.BlockedByOther, blockHost);
 								if (Config.Default.EnableHA && has != null)
 								{
@@ -109,7 +109,7 @@ namespace Watchdog
                                             if (_ipHelp.IsSameHost(blockHost, backup))
                                             {
                                                 // it is a HA, trigger.
-                                                resultState = TestpointState.Failover;
+                                                resultState = TestpointState.HA;
                                                 message = String.Format(CultureInfo.InvariantCulture, Properties.Resources.BlockedByBackup, backup);
                                             }
                                         }
@@ -184,7 +184,7 @@ namespace Watchdog
 			{
 				if (ha.State == HAState.Node)
 				{
-					resultState = TestpointState.Failover;
+					resultState = TestpointState.HA;
 					return true;
 				}
 			}
@@ -210,8 +210,8 @@ namespace Watchdog
 					MyTrace(4, message);
 					if (ha.Backup != ha.Node)
 					{
-						resultState = TestpointState.Failover;
-						this._state = TestpointState.Failover;
+						resultState = TestpointState.HA;
+						this._state = TestpointState.HA;
 					}
 					return true;
 				}
@@ -234,7 +234,7 @@ namespace Watchdog
 
 			foreach (var ha in has)
 			{
-				if (!failover && ha.State == HAState.Node || failover && ha.State == HAState.Backup)
+				if (!failover && ha.State == HAState.Node || failover && ha.State == HAState.None)
 				{
 					backup = ha.Backup;
 					client = new TcpConnect(backup, 4800);
@@ -262,8 +262,8 @@ namespace Watchdog
 						    }
 						    else if (response.StartsWith("CMCP/1.0 104 Duplicated"))
 						    {
-							    ha.State = failover ? HAState.Node : HAState.Backup;
-							    message = String.Format(CultureInfo.InvariantCulture, failover ? Properties.Resources.CMCDoFailoverCompleted : Properties.Resources.CMCDoFailbackCompleted, node);
+							    ha.State = failover ? HAState.Node : HAState.None;
+							    message = String.Format(CultureInfo.InvariantCulture, failover ? Properties.Resources.CMCDoFailoverCompleted : Properties.Resources.CMCDoFailbackCompleted, node, backup);
 						    }
 	
 						    ha.Save();
@@ -281,8 +281,8 @@ namespace Watchdog
 						    }
 						    if (backup != node)
 						    {
-							    resultState = TestpointState.Failover;
-							    this._state = TestpointState.Failover;
+							    resultState = TestpointState.HA;
+							    this._state = TestpointState.HA;
 						    }
 						    return true;
 						}
@@ -290,7 +290,7 @@ namespace Watchdog
 						{
 							message = String.Format(CultureInfo.InvariantCulture,
 							                        Properties.Resources.CMCNotFound, 
-							                        backup);
+							                        backup, response);
 							return false;
 						}
 						else

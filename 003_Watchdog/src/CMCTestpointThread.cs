@@ -103,8 +103,8 @@ namespace Watchdog
                             // pending task to poll.
                             switch (state)
                             {
-                                case HAState.Normal:
-                                case HAState.Failover:
+                                case HAState.None:
+                                case HAState.Node:
                                     setStateOK();
                                     break;
                                 default:
@@ -128,19 +128,19 @@ namespace Watchdog
                                         {
                                             setStateOK();
                                             // successfully failover or failback
-                                            if (state == HAState.Failovering)
+                                            if (state == HAState.FailoverQueued)
                                             {
-                                                ha.State = HAState.Failover;
+                                                ha.State = HAState.Node;
                                             }
                                             else
                                             {
-                                                ha.State = HAState.Normal;
+                                                ha.State = HAState.None;
                                             }
 
                                             ha.Save();
                                             // notify
-                                            message = string.Format(CultureInfo.InvariantCulture, (state == HAState.Failovering) ?
-                                                Resources.CMCDoFailoverCompleted : Resources.CMCDoFailbackCompleted, host);
+                                            message = string.Format(CultureInfo.InvariantCulture, (state == HAState.FailoverQueued) ?
+                                                Resources.CMCDoFailoverCompleted : Resources.CMCDoFailbackCompleted, host, backup);
                                             MyTrace(4, message);
                                             sendAlertEmail(message);
                                             break;
@@ -151,7 +151,7 @@ namespace Watchdog
                                             // with no task ID, so later pulses stop polling it.
                                             if (!doHA(ref message, ha))
                                             {
-                                                ha.State = HAState.Normal;
+                                                ha.State = HAState.None;
                                                 ha.TaskID = string.Empty;
                                                 ha.Save();
                                                 break;
@@ -161,9 +161,9 @@ namespace Watchdog
                                         {   // task queued or duplicated
                                             // Queued or duplicated tasks keep their state and only
                                             // trace the queued time from the task ID.
-                                            if (state == HAState.Failbacking || state == HAState.Failovering)
+                                            if (state == HAState.FailbackQueued || state == HAState.FailoverQueued)
                                             {
-                                                message = string.Format(CultureInfo.CurrentUICulture, state == HAState.Failovering ?
+                                                message = string.Format(CultureInfo.CurrentUICulture, state == HAState.FailoverQueued ?
                                                     Resources.CMCDoFailoverQueued : Resources.CMCDoFailbackQueued, backup, HA.idToDate(ha.TaskID));
                                                 MyTrace(4, message);
                                                 break;
@@ -236,19 +236,19 @@ namespace Watchdog
 
             if (response.StartsWith("CMCP/1.0 70 Failbacked"))
             {
-                ha.State = HAState.Normal;
+                ha.State = HAState.None;
                 ha.Save();
             }
             else if (response.StartsWith("CMCP/1.0 71 Failovered"))
             {
-                ha.State = HAState.Failover;
+                ha.State = HAState.Node;
                 ha.Save();
             }
             else if (response.StartsWith("CMCP/1.0 60 Task Queued"))
             {
                 string message = string.Format(CultureInfo.InvariantCulture, Resources.CMCTaskQueued, backup);
                 MyTrace(4, message);
-                _state = TestpointState.WaitingInProgress;
+                _state = TestpointState.HA;
                 FireUpdated(_state, oldState, message);
 
                 try
@@ -313,9 +313,9 @@ namespace Watchdog
         {
             string host = Monikers[0].Hostname;
             HAState state = ha.State;
-            bool failover = (state == HAState.Failovering);
+            bool failover = (state == HAState.FailoverQueued);
 
-            if (failover || state == HAState.Failbacking)
+            if (failover || state == HAState.FailbackQueued)
             {
                 string backup = ha.Backup;
                 TcpConnect conn = new TcpConnect(backup, 4800);
@@ -337,15 +337,15 @@ namespace Watchdog
                         if (!string.IsNullOrEmpty(taskID))
                         {
                             ha.TaskID = taskID;
-                            ha.State = failover ? HAState.Failovering : HAState.Failbacking;
+                            ha.State = failover ? HAState.FailoverQueued : HAState.FailbackQueued;
                             message = string.Format(CultureInfo.CurrentUICulture, failover ?
                                 Resources.CMCDoFailoverQueued : Resources.CMCDoFailbackQueued, backup, HA.idToDate(taskID));
                         }
                         else if (response.StartsWith("CMCP/1.0 104 Duplicated"))
                         {
-                            ha.State = failover ? HAState.Failover : HAState.Normal;
+                            ha.State = failover ? HAState.Node : HAState.None;
                             message = string.Format(CultureInfo.InvariantCulture, failover ?
-                                    Resources.CMCDoFailoverCompleted : Resources.CMCDoFailbackCompleted, host);
+                                    Resources.CMCDoFailoverCompleted : Resources.CMCDoFailbackCompleted, host, backup);
                             sendAlertEmail(message);
                         }
                         ha.Save();
@@ -354,7 +354,7 @@ namespace Watchdog
                     }
                     else if (response.StartsWith("CMCP/1.0 105 Not Found"))
                     {   // failover/failback task not found
-                        message = string.Format(CultureInfo.InvariantCulture, Resources.CMCNotFound, backup);
+                        message = string.Format(CultureInfo.InvariantCulture, Resources.CMCNotFound, backup, response);
                     }
                 }
             }

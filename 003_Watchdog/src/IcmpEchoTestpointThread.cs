@@ -38,7 +38,7 @@ namespace Watchdog
 
 				if (reply.Status == IPStatus.Success)
 				{
-					_state = TestpointState.Good;
+					_state = TestpointState.OK;
 					_warningCount = 0;
 					// reply was good, so reset warning counter and continue
 
@@ -52,7 +52,7 @@ namespace Watchdog
 					// second gives Warning and the third Critical.
 					if ((++_warningCount) >= _opt.FailedStateThreshold)
 					{
-						_state = TestpointState.Critical;
+						_state = TestpointState.Failed;
 					}
 					else if (_warningCount >= _opt.WarningStateThreshold)
 					{

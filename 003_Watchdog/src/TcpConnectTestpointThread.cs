@@ -13,7 +13,7 @@ namespace Watchdog
         private CommonDataset.vw_TestpointOptionRow _opt = null;
         private int port = 0;
         private int _warnCounter = 0;
-        private TestpointState _state = TestpointState.Setup;
+        private TestpointState _state = TestpointState.Unknown;
 
         /// <summary>
         /// PulseInterval is in milliseconds, taken from TestFreqSeconds.
@@ -38,7 +38,7 @@ namespace Watchdog
 
             if (message == null)
             {
-                this._state = TestpointState.Ok;
+                this._state = TestpointState.OK;
                 this._warnCounter = 0;
                 MyTrace(4, "TCP Connect for {0}:{1} succeeded.", host, port);
             }

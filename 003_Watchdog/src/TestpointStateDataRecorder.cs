@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using System.Threading;
-using System.Data.OleDb;
+using MySql.Data.MySqlClient;
 using LibWatchdog;
 
 namespace Watchdog
@@ -94,17 +94,17 @@ namespace Watchdog
         {
             // A move from Unknown to Good, as at startup, is not recorded.
             if (tp.OldState == TestpointState.Unknown &&
-                tp.Current.State == TestpointState.Good)
+                tp.Current.State == TestpointState.OK)
             {
                 // Don't record from unknown to good state
                 return;
             }
 
-            using (OleDbTransaction trans = db.RawConnection.BeginTransaction())
+            using (MySqlTransaction trans = db.RawConnection.BeginTransaction())
             {
                 try
                 {
-                    OleDbCommand cmd = db.CreateCommand(DatabaseView.TestpointHistoryInsert, trans);
+                    MySqlCommand cmd = db.CreateCommand(DatabaseView.vw_TestpointEvent_c, trans);
 
                     cmd.CommandType = System.Data.CommandType.StoredProcedure;
                     cmd.Parameters.Clear();
@@ -157,7 +157,7 @@ namespace Watchdog
                     return;
                 }
 
-                if (e.Current.State == TestpointState.Critical)
+                if (e.Current.State == TestpointState.Failed)
                 {
                     // Log failed transition
 					string msgEx = e.Current.Message;

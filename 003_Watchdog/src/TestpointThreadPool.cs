@@ -2,7 +2,7 @@
 
 using System;
 using System.Collections.Generic;
-using System.Data.OleDb;
+using MySql.Data.MySqlClient;
 using System.Resources;
 using System.Threading;
 using LibWatchdog;
@@ -63,34 +63,34 @@ namespace Watchdog
 				}
 				// LibWatchdog.TestpointGroup.ICMP
 				//   - 100
-				else if (t.Moniker.TestpoingClass == TestpointClass.Icmp)
+				else if (t.Moniker.TestpoingClass == TestpointClass.IP_Ping)
 				{
-					ttTp = new IcmpEchoTestpointThread(cfg.TestpointOptions.FindByTestpointClass(TestpointClass.Icmp));
+					ttTp = new IcmpEchoTestpointThread(cfg.TestpointOptions.FindByTestpointClass(TestpointClass.IP_Ping));
 					ttTp.Monikers[0] = t.Moniker;
 				}
 				// LibWatchdog.TestpointGroup.TCP
 				//   - 101
-				else if (t.Moniker.TestpoingClass == TestpointClass.TcpConnect)
+				else if (t.Moniker.TestpoingClass == TestpointClass.TCP_Connect)
 				{
-					ttTp = new TcpConnectTestpointThread(TestpointFactory.Default.GetIpPort(t.Moniker), cfg.TestpointOptions.FindByTestpointClass(TestpointClass.TcpConnect));
+					ttTp = new TcpConnectTestpointThread(TestpointFactory.Default.GetIpPort(t.Moniker), cfg.TestpointOptions.FindByTestpointClass(TestpointClass.TCP_Connect));
 					ttTp.Monikers[0] = t.Moniker;
 				}
 				// LibWatchdog.TestpointGroup.HTML
 				//   - 102
-				else if (t.Moniker.TestpoingClass == TestpointClass.HttpBlock)
+				else if (t.Moniker.TestpoingClass == TestpointClass.HTTP_Block)
 				{
 					string[] urls = new string[] { Properties.Resources.BlockURL_1, Properties.Resources.BlockURL_2, Properties.Resources.BlockURL_3 };
-					ttTp = new BlockPageTestpointThread(urls, cfg.TestpointOptions.FindByTestpointClass(TestpointClass.HttpBlock));
+					ttTp = new BlockPageTestpointThread(urls, cfg.TestpointOptions.FindByTestpointClass(TestpointClass.HTTP_Block));
 					ttTp.Monikers[0] = t.Moniker;
 				}
                 // LibWatchdog.TestpointGroup.HTML
                 //   - 107
-                else if (t.Moniker.TestpoingClass == TestpointClass.PbaBlock)
+                else if (t.Moniker.TestpoingClass == TestpointClass.ProxyBlocker_HTTP_Block)
                 {
                     string[] urls = new string[] { Properties.Resources.PBAURL_1, Properties.Resources.PBAURL_2, Properties.Resources.PBAURL_3 };
                     // PBA block checks use the same options row as HTTP block checks and differ
                     // only in the URLs they probe.
-                    ttTp = new BlockPageTestpointThread(urls, cfg.TestpointOptions.FindByTestpointClass(TestpointClass.HttpBlock));
+                    ttTp = new BlockPageTestpointThread(urls, cfg.TestpointOptions.FindByTestpointClass(TestpointClass.HTTP_Block));
                     ttTp.Monikers[0] = t.Moniker;
                 }
 				// LibWatchdog.TestpointGroup.SqlER
@@ -103,7 +103,7 @@ namespace Watchdog
 				}
 				// LibWatchdog.TestpointGroup.SqlTar
 				//   - 106
-				else if (t.Moniker.TestpoingClass == TestpointClass.SqlTar)
+				else if (t.Moniker.TestpoingClass == TestpointClass.SQL_TAR_DBStatus)
 				{
 					ttTp = addTarSqlThread(t.Moniker, tarSqlThreads, cfg);
 	
@@ -153,7 +153,7 @@ namespace Watchdog
 
                 // SqlEnterprise hosts use the thread's default port. All other hosts are given
                 // port 3307.
-                if (h.Type == HostType.SqlEnterprise)
+                if (h.Type == HostType.tar)
                 {
                     ttTp = new TarSql_TestpointThread(h);
                 }
@@ -214,11 +214,11 @@ namespace Watchdog
 					{
 						foreach (Testpoint t in states.UnsyncData.Values)
 						{
-							OleDbCommand dbCommand = db.CreateCommand(DatabaseView.SESTPS, dbTransaction);
-							db.CreateParameters(
+							MySqlCommand dbCommand = db.CreateCommand(DatabaseView.vw_Testpoint_findID, dbTransaction);
+							db.AddParameters(
 										dbCommand.Parameters,
-										DatabaseColumn.Host.Hostname, t.Moniker.Hostname,
-										DatabaseColumn.Testpoint.TestpointClass, t.Moniker.TestpoingClass,
+										DatabaseColumn.Host.Address, t.Moniker.Hostname,
+										DatabaseColumn.Testpoint.Class, t.Moniker.TestpoingClass,
 										DatabaseColumn.Testpoint.Instance, t.Moniker.TestpointInstance);
 
 
@@ -226,10 +226,10 @@ namespace Watchdog
 							// to insert.
 							if (dbCommand.ExecuteScalar() != null) continue;
 							MyTrace("TestpointThreadPool\tInserting Testpoint record for {0}", t.Moniker);
-							OleDbCommand insertCommand = db.CreateCommand(DatabaseView.SESTPS_INSERT, dbTransaction);
-							db.CreateParameters(insertCommand.Parameters,
-										DatabaseColumn.Host.Hostname, t.Moniker.Hostname,
-										DatabaseColumn.Testpoint.TestpointClass, t.Moniker.TestpoingClass,
+							MySqlCommand insertCommand = db.CreateCommand(DatabaseView.vw_Testpoint_c, dbTransaction);
+							db.AddParameters(insertCommand.Parameters,
+										DatabaseColumn.Host.Address, t.Moniker.Hostname,
+										DatabaseColumn.Testpoint.Class, t.Moniker.TestpoingClass,
 										DatabaseColumn.Testpoint.Instance, t.Moniker.TestpointInstance);
 							insertCommand.ExecuteNonQuery();
 						}
@@ -311,13 +311,17 @@ namespace Watchdog
 			te.OldState		= e.OldState;
 			if (isChanged)
 			{
+				// A change into Warning or Failed is queued for the administrator's daily mail
+				if (e.Current.State == TestpointState.Warning || e.Current.State == TestpointState.Failed)
+					AlarmReporter.Default.Write(TraceHelp.ApplicationID.Watchdog, string.Format(System.Globalization.CultureInfo.InvariantCulture,
+						Properties.Resources.NotificationMessage, e.Current.GetStateDescription(), e.Current.Moniker));
 				// "TestpointEvent" -> signal main non-periodic thread via PipeServer
-				PipeServer.Instance.SendMessage(new WDMessage(MessageCode.TestpointStateChange, te));
+				PipeServer.Instance.SendMessage(new WDMessage(MessageCode.TP_STATECHANGE, te));
 			}
 			else
 			{
 				// "TestpointEventReport" -> signal main periodic thread via PipeServer
-				PipeServer.Instance.SendMessage(new WDMessage(MessageCode.TestpointReport, te));
+				PipeServer.Instance.SendMessage(new WDMessage(MessageCode.TP_UPDATE, te));
 			}
 		}
 		/// <summary>

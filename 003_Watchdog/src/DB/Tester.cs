@@ -88,9 +88,11 @@ namespace Watchdog.DB
     public class ERLastLogTimeTester : AbstractMysqlDBTester
     {
         private Int32 LAST_LOGFILE_AGE_THRESHOLD_HOURS;
+        private string _server;
         public ERLastLogTimeTester(MySql.Data.MySqlClient.MySqlConnection con)
             : base(con)
         {
+            _server = con.DataSource;
         }
         protected override void Init()
         {
@@ -112,14 +114,15 @@ namespace Watchdog.DB
                 if (dbTime > DateTime.Now.AddHours(-LAST_LOGFILE_AGE_THRESHOLD_HOURS))
                 {
                     msg.AppendLine(Properties.Resources.DatabaseFine);
-                    msg.AppendFormat(Properties.Resources.LastLogTime, dbTime);
+                    msg.AppendFormat(Properties.Resources.LastLogTime, dbTime, DateTime.Now);
                     return true;
                 }
                 else
                 {                    
                     msg.AppendLine(Properties.Resources.DatabaseFine);
                     msg.AppendFormat(
-                        Properties.Resources.LastLogTimeTooOld, dbTime);
+                        Properties.Resources.LastLogTimeTooOld, dbTime, LAST_LOGFILE_AGE_THRESHOLD_HOURS * 60,
+                        _server, dbTime, DateTime.Now, _server);
                 }
             }
             catch (ArgumentOutOfRangeException e)
