@@ -9,6 +9,9 @@ if ! mysqladmin ping --silent >/dev/null 2>&1; then
 fi
 mysql < 002_LibWatchdog/sql/wd_data.sql
 mysql -e "CREATE USER IF NOT EXISTS 'wdservice'@'%' IDENTIFIED BY 'wdservice';
-          GRANT ALL ON wd_data.* TO 'wdservice'@'%'; FLUSH PRIVILEGES;"
+          GRANT ALL ON wd_data.* TO 'wdservice'@'%';"
 for f in stubs/*.sql; do [ -e "$f" ] && mysql < "$f"; done
+# the tests shadow the reporting tables with temporary ones of their own
+mysql -e "GRANT SELECT, CREATE TEMPORARY TABLES ON logdb.* TO 'wdservice'@'%';
+          GRANT SELECT, CREATE TEMPORARY TABLES ON tar.* TO 'wdservice'@'%'; FLUSH PRIVILEGES;"
 exit 0

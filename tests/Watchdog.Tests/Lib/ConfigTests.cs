@@ -15,7 +15,7 @@ namespace Watchdog.Tests.Lib
             cfg.Load(db);
             Assert.False(cfg.NotifyOptions.Email.Enabled);
             Assert.Equal(30, cfg.TestpointOptions.FindByTestpointClass(TestpointClass.IP_Ping).TestFreqSeconds);
-            Assert.Equal(AppDomain.CurrentDomain.BaseDirectory + "data\\alertqueue", cfg.AlertQueueDir);
+            Assert.Equal(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data\\alertqueue"), cfg.AlertQueueDir);
             Assert.True(cfg.EnableHA);
 
             TestDb.AddHost(cfg.Hosts, 901, "127.0.0.91", HostType.er);
