@@ -113,7 +113,7 @@ CREATE TABLE DesktopNotifySettings (
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 
 CREATE TABLE HA (
-    HAID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+    HAID INT NOT NULL PRIMARY KEY,
     Backup VARCHAR(128),
     Node VARCHAR(128),
     TaskID VARCHAR(32),
@@ -268,7 +268,9 @@ END$$
 
 CREATE PROCEDURE vw_HA_c(x_Backup VARCHAR(128), x_Node VARCHAR(128), x_TaskID VARCHAR(32), x_State TINYINT)
 BEGIN
-    INSERT INTO HA (Backup, Node, TaskID, State) VALUES (x_Backup, x_Node, x_TaskID, x_State);
+    -- the key the client expects: one more than the highest (HAs.Add)
+    INSERT INTO HA (HAID, Backup, Node, TaskID, State)
+        SELECT COALESCE(MAX(HAID), 0) + 1, x_Backup, x_Node, x_TaskID, x_State FROM HA;
 END$$
 
 CREATE PROCEDURE vw_HA_u(x_Backup VARCHAR(128), x_Node VARCHAR(128), x_TaskID VARCHAR(32), x_State TINYINT)
