@@ -31,7 +31,7 @@ namespace Watchdog
         {
 		// State is expected as a string holding an integer; a missing value reads as "0". A
 		// missing Message reads as empty.
-		object o = _reg.GetValue("State", "0");
+		object o = Registry.GetValue(_reg.Name, "State", "0");
 
 		if ( o != null ) return (TestpointState)int.Parse((string)o, CultureInfo.InvariantCulture);
 
@@ -71,7 +71,8 @@ namespace Watchdog
 
         private string getRegistryMessage()
         {
-            String message = (String)_reg.GetValue("Message", "");
+            // Read through a fresh handle: Mono empties every handle of a key when one of them is closed
+            String message = (String)Registry.GetValue(_reg.Name, "Message", "");
 
             return message;
         }

@@ -13,6 +13,13 @@ namespace Watchdog.Tests
     {
         private static readonly object _lock = new object();
 
+        // The service reaches the web through the gateway of the appliance stand-in at
+        // 127.0.0.23, by the standard setting, read at the first web request of the process
+        static TestDb()
+        {
+            Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.23:3128");
+        }
+
         public static Database Open()
         {
             lock (_lock)

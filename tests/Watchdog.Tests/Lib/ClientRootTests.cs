@@ -22,13 +22,10 @@ namespace Watchdog.Tests.Lib
             db.ExecUpdate(DatabaseView.vw_TestpointEvent_c, "hostAddr", "127.0.0.92", "tpClass", 100, "tpInstance", 1,
                 "newState", (int)TestpointState.Failed, "oldState", (int)TestpointState.OK, "Message", "no reply",
                 "timestamp_Z", DateTime.UtcNow.ToOADate(), "value", 2.5);
-            TestpointStates states = new TestpointStates();
-            states.Add(new Testpoint("127.0.0.92/IP_Ping/1") { State = TestpointState.Warning });
-            AppGlobal.ConfigUpdateEventHandler reload = () => { Config.Default.Load(db); AppGlobal.Default.Reloading = false; };
-            AppGlobal.Default.ConfigUpdated += reload;
-            ClientRoot service = new ClientRoot();
-            service.InitializeService();
-            // the client end runs in its own application domain, as in its own process
+            AppDomain serviceDomain = AppDomain.CreateDomain("service", null, AppDomain.CurrentDomain.SetupInformation);
+            Service service = (Service)serviceDomain.CreateInstanceAndUnwrap(typeof(Service).Assembly.FullName, typeof(Service).FullName);
+            service.Start();
+            // each end runs in its own application domain, as in its own process
             AppDomain clientDomain = AppDomain.CreateDomain("client", null, AppDomain.CurrentDomain.SetupInformation);
             try
             {
@@ -48,18 +45,44 @@ namespace Watchdog.Tests.Lib
 
                 // setting the configuration saves it and returns once the service has reloaded
                 client.Rename("127.0.0.92", "renamed");
-                Assert.Equal("renamed", Config.Default.Hosts.FindByHostAddress("127.0.0.92").FriendlyName);
+                Assert.Equal("renamed", service.HostName("127.0.0.92"));
             }
             finally
             {
                 AppDomain.Unload(clientDomain);
-                service.ShutdownService();
-                AppGlobal.Default.ConfigUpdated -= reload;
+                service.Stop();
+                AppDomain.Unload(serviceDomain);
                 db.ExecUpdate(DatabaseQuery.DesktopNotifySettings.SuppressUntil_u, "x_SuppressUntil", new DateTime(2000, 1, 1));
                 TestDb.DeleteHosts(902);
             }
         }
     
+        public class Service : MarshalByRefObject
+        {
+            private ClientRoot _root = new ClientRoot();
+
+            public void Start()
+            {
+                Database db = TestDb.Open();
+                Config.Default = new Config();
+                Config.Default.Load(db);
+                TestpointStates states = new TestpointStates();
+                states.Add(new Testpoint("127.0.0.92/IP_Ping/1") { State = TestpointState.Warning });
+                AppGlobal.Default.ConfigUpdated += () => { Config.Default.Load(db); AppGlobal.Default.Reloading = false; };
+                _root.InitializeService();
+            }
+
+            public string HostName(string address)
+            {
+                return Config.Default.Hosts.FindByHostAddress(address).FriendlyName;
+            }
+
+            public void Stop()
+            {
+                _root.ShutdownService();
+            }
+        }
+
         public class Client : MarshalByRefObject
         {
             public string HostName(string address)

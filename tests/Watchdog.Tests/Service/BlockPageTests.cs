@@ -10,12 +10,6 @@ namespace Watchdog.Tests.Service
 {
     public class BlockPageTests
     {
-        // The service reaches the web through the appliance's gateway, by the standard setting
-        static BlockPageTests()
-        {
-            Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.23:3128");
-        }
-
         private static readonly string[] BlockUrls = { Res.BlockURL_1, Res.BlockURL_2, Res.BlockURL_3 };
 
         private static List<UpdateEventArgs> probe(string[] urls, string host, int count, int haThreshold = 3)
