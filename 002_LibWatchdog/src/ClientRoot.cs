@@ -46,7 +46,6 @@ namespace LibWatchdog
   {
     public const string ChannelName = "8e6WatchdogService/clientRoot";
     static IpcServerChannel _servChan;
-    static IpcClientChannel _clientChan;
     public static Uri ChannelUrl => new Uri("ipc://" + ChannelName);
     public void InitializeService()
     {
@@ -96,9 +95,9 @@ namespace LibWatchdog
         //The client side channel is only created once
         //per AppDomain
         IpcClientChannel chan;
-        chan = _clientChan;
+        chan = (IpcClientChannel)ChannelServices.GetChannel("ipc client");
         if (chan == null) {
-          chan = _clientChan = new IpcClientChannel();
+          chan = new IpcClientChannel(new System.Collections.Hashtable { { "name", "ipc client" } }, null);
           ChannelServices.RegisterChannel(chan, false);
         }
         //simply get the object from the server's well know name

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 
 namespace LibWatchdog
 {
-    public class Help
+    public class Help : IDisposable
     {
         #region Variables
 
@@ -19,6 +19,14 @@ namespace LibWatchdog
             // The topic is the page name under the "preproc" folder of the help file, so callers
             // pass a bare name such as Content.Log_pane rather than a path.
             System.Windows.Forms.Help.ShowHelp(parent, Properties.Resources.Help_URL, HelpNavigator.Topic, "preproc\\" + pageName);
+        }
+
+        /// <summary>
+        /// Open the topic bound to the form (the page of its current view)
+        /// </summary>
+        public void Launch(Form parent)
+        {
+            System.Windows.Forms.Help.ShowHelp(parent, Properties.Resources.Help_URL, HelpNavigator.Topic, Provider.GetHelpKeyword(parent));
         }
 
         public void BindContext(Control ctl, string topic)
@@ -48,6 +56,16 @@ namespace LibWatchdog
         {
             this._provider = new HelpProvider();
             this._provider.HelpNamespace = Properties.Resources.Help_URL;
+        }
+
+        public bool HasDisposeMethod()
+        {
+            return true;
+        }
+
+        public void Dispose()
+        {
+            _provider.Dispose();
         }
         #endregion
 

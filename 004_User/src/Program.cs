@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using System.Threading;
 using System.Security.Permissions;
 using LibWatchdog;
+using Help = LibWatchdog.Help;
 
 
 namespace User
@@ -126,7 +127,7 @@ namespace User
         /// </summary>
         static void OnTestpointStateChange(object sender, WatchdogCommTestpointUpdateEventArgs e)
         {
-            if (e.New.State == TestpointStates.Alert)
+            if (e.New.State == TestpointState.Failed)
                 SlideshowQueue.Default.Add(e.New);
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using Help = LibWatchdog.Help;
 
 namespace User {
    public partial class User_main : System.Windows.Forms.Form {
