@@ -80,7 +80,13 @@ namespace Watchdog.Tests.Service
         }
     }
 
-    public class ServiceTests : IClassFixture<RunningService>
+    [CollectionDefinition("service")]
+    public class ServiceCollection : ICollectionFixture<RunningService>
+    {
+    }
+
+    [Collection("service")]
+    public class ServiceTests
     {
         private readonly RunningService _service;
 
