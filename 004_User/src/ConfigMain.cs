@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
@@ -28,6 +29,7 @@ namespace User
 
         private static readonly string[] _helpTopics = { Help.Content.Cfg_appliances, Help.Content.Cfg_notifications, Help.Content.Cfg_testpoints };
         private int _lastHostID;
+        private static readonly DataTable _hostTypes = hostTypes();
 
         public ConfigMain()
         {
@@ -102,30 +104,12 @@ namespace User
             setupGrid(HostsGrid, AppliancesPage);
             HostsGrid.Columns.Add(textColumn("FriendlyName", "Name", 130));
             HostsGrid.Columns.Add(textColumn("Address", "Address", 110));
-            DataTable types = new DataTable("HostTypes");
-            types.Columns.Add("Value", typeof(int));
-            types.Columns.Add("FriendlyTypeName", typeof(string));
-            foreach (ProductTypeDefinition p in ProductTypeDefinition.Products())
-            {
-                if (p.TypeID != HostType.Invalid) { types.Rows.Add((int)p.TypeID, p.FriendlyTypeName); }
-            }
             HostsGrid.Columns.Add(new DataGridViewComboBoxColumn {
-                Name = "HostType", DataPropertyName = "HostType", HeaderText = "Type", Width = 160,
-                DataSource = types, ValueMember = "Value", DisplayMember = "FriendlyTypeName" });
+                CellTemplate = new HostTypeCell(), Name = "HostType", DataPropertyName = "HostType", HeaderText = "Type",
+                Width = 160, DataSource = _hostTypes, ValueMember = "Value", DisplayMember = "FriendlyTypeName" });
             HostsGrid.Columns.Add(textColumn("SqlAuthName", "SQL user", 90));
             HostsGrid.Columns.Add(textColumn("SqlAuthPwd", "SQL password", 90));
             HostsGrid.AllowUserToAddRows = HostsGrid.AllowUserToDeleteRows = true;
-            // Mono's combo cell does not map between value and name itself
-            HostsGrid.CellFormatting += (s, e) =>
-            {
-                DataRow[] t = e.Value is int && HostsGrid.Columns[e.ColumnIndex].Name == "HostType" ? types.Select("Value=" + (int)e.Value) : null;
-                if (t != null && t.Length > 0) { e.Value = t[0]["FriendlyTypeName"]; e.FormattingApplied = true; }
-            };
-            HostsGrid.CellParsing += (s, e) =>
-            {
-                DataRow[] t = e.Value is string && HostsGrid.Columns[e.ColumnIndex].Name == "HostType" ? types.Select("FriendlyTypeName='" + ((string)e.Value).Replace("'", "''") + "'") : null;
-                if (t != null && t.Length > 0) { e.Value = t[0]["Value"]; e.ParsingApplied = true; }
-            };
             Config.Hosts.TableNewRow += onNewHost;
             HostsGrid.DataSource = Config.Hosts;
         }
@@ -224,6 +208,43 @@ namespace User
             };
             grid.CellEndEdit += (s, e) => { if (e.RowIndex >= 0) { grid.Rows[e.RowIndex].ErrorText = String.Empty; } };
             page.Controls.Add(grid);
+        }
+
+        // The product types but Invalid: Value (the int HostType) and FriendlyTypeName
+        private static DataTable hostTypes()
+        {
+            DataTable types = new DataTable("HostTypes");
+            types.Columns.Add("Value", typeof(int));
+            types.Columns.Add("FriendlyTypeName", typeof(string));
+            foreach (ProductTypeDefinition p in ProductTypeDefinition.Products())
+            {
+                if (p.TypeID != HostType.Invalid) { types.Rows.Add((int)p.TypeID, p.FriendlyTypeName); }
+            }
+            return types;
+        }
+
+        /// <summary>A combo cell that maps between type number and name itself, as Mono's does not</summary>
+        private class HostTypeCell : DataGridViewComboBoxCell
+        {
+            private static DataRow find(string filter)
+            {
+                DataRow[] rows = _hostTypes.Select(filter);
+                return rows.Length > 0 ? rows[0] : null;
+            }
+
+            protected override object GetFormattedValue(object value, int rowIndex, ref DataGridViewCellStyle cellStyle,
+                TypeConverter valueTypeConverter, TypeConverter formattedValueTypeConverter, DataGridViewDataErrorContexts context)
+            {
+                DataRow r = value is int ? find("Value=" + (int)value) : null;
+                return r != null ? r["FriendlyTypeName"] : base.GetFormattedValue(value, rowIndex, ref cellStyle, valueTypeConverter, formattedValueTypeConverter, context);
+            }
+
+            public override object ParseFormattedValue(object formattedValue, DataGridViewCellStyle cellStyle,
+                TypeConverter formattedValueTypeConverter, TypeConverter valueTypeConverter)
+            {
+                DataRow r = formattedValue is string ? find("FriendlyTypeName='" + ((string)formattedValue).Replace("'", "''") + "'") : null;
+                return r != null ? r["Value"] : base.ParseFormattedValue(formattedValue, cellStyle, formattedValueTypeConverter, valueTypeConverter);
+            }
         }
 
         private static DataGridViewTextBoxColumn textColumn(string property, string header, int width)

@@ -52,12 +52,12 @@ namespace User
             post(delegate { if (_showing == null) { showNext(); } });
         }
 
-        /// <summary>Close the window and end the thread</summary>
+        /// <summary>Drop the queue and hide the window; the idle background thread is left to end
+        /// with the process, since under Mono ending a second message loop ends the first one too</summary>
         public void Shutdown()
         {
-            Thread t;
-            lock (_lock) { _shutdown = true; _queue.Clear(); t = _thread; }
-            if (post(Application.ExitThread)) { t.Join(2000); }
+            lock (_lock) { _shutdown = true; _queue.Clear(); }
+            post(delegate { _timer.Stop(); _form.Hide(); });
             _showing = null;
         }
 
