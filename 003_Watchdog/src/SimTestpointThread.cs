@@ -22,6 +22,8 @@ namespace Watchdog
         public SimTestpointThread(Testpoint t, RegistryKey r)
         {
             _reg = r;
+            _path = r.Name.Substring(r.Name.IndexOf('\\') + 1);
+            r.Close();
             _tp = (Testpoint)t.Clone();
             this.Monikers[0] = t.Moniker;
             PulseInterval = 1000;
@@ -31,7 +33,7 @@ namespace Watchdog
         {
 		// State is expected as a string holding an integer; a missing value reads as "0". A
 		// missing Message reads as empty.
-		object o = Registry.GetValue(_reg.Name, "State", "0");
+		object o = readValue("State", "0");
 
 		if ( o != null ) return (TestpointState)int.Parse((string)o, CultureInfo.InvariantCulture);
 
@@ -69,10 +71,20 @@ namespace Watchdog
                 }
         }
 
+        // Mono keeps a key's values cached while a handle on it is open, misses other processes'
+        // changes then, and empties them for every handle when one closes: each read opens its own
+        private string _path;
+        private object readValue(string name, object defaultValue)
+        {
+            using (RegistryKey key = Registry.LocalMachine.OpenSubKey(_path))
+            {
+                return key == null ? defaultValue : key.GetValue(name, defaultValue);
+            }
+        }
+
         private string getRegistryMessage()
         {
-            // Read through a fresh handle: Mono empties every handle of a key when one of them is closed
-            String message = (String)Registry.GetValue(_reg.Name, "Message", "");
+            String message = (String)readValue("Message", "");
 
             return message;
         }

@@ -16,7 +16,7 @@ namespace User
             StartPosition = FormStartPosition.CenterParent;
             ClientSize = new Size(320, 120);
             Label text = new Label();
-            text.Text = Properties.Resources.ProductName + "\n" + "Version " + Application.ProductVersion;
+            text.Text = Properties.Resources.ProductName + "\n" + "Version " + typeof(About).Assembly.GetName().Version;
             text.SetBounds(16, 16, 288, 48);
             Button ok = new Button();
             ok.Text = "OK";

@@ -66,7 +66,7 @@ namespace User
             OptionsGrid.EndEdit();
             BindingContext[Config.Hosts].EndCurrentEdit();
             BindingContext[Config.TestpointOptions].EndCurrentEdit();
-            // The grid's new row, entered but left blank, is not a host
+            // An added row left blank is not a host
             foreach (DataRow r in Config.Hosts.Select("", "", DataViewRowState.Added))
             {
                 if (r.IsNull("Address") && r.IsNull("FriendlyName")) { r.Delete(); }
@@ -109,9 +109,23 @@ namespace User
                 Width = 160, DataSource = _hostTypes, ValueMember = "Value", DisplayMember = "FriendlyTypeName" });
             HostsGrid.Columns.Add(textColumn("SqlAuthName", "SQL user", 90));
             HostsGrid.Columns.Add(textColumn("SqlAuthPwd", "SQL password", 90));
-            HostsGrid.AllowUserToAddRows = HostsGrid.AllowUserToDeleteRows = true;
+            // Rows are added and removed with the buttons: Mono's grid breaks on its own new row
+            HostsGrid.AllowUserToAddRows = HostsGrid.AllowUserToDeleteRows = false;
             Config.Hosts.TableNewRow += onNewHost;
             HostsGrid.DataSource = Config.Hosts;
+            FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 34 };
+            Button add = new Button { Text = "Add" }, remove = new Button { Text = "Remove" };
+            add.Click += delegate
+            {
+                Config.Hosts.Rows.Add(Config.Hosts.NewRow());
+                HostsGrid.CurrentCell = HostsGrid.Rows[HostsGrid.Rows.Count - 1].Cells["FriendlyName"];
+            };
+            remove.Click += delegate
+            {
+                if (HostsGrid.CurrentRow != null) { ((DataRowView)HostsGrid.CurrentRow.DataBoundItem).Row.Delete(); }
+            };
+            buttons.Controls.AddRange(new Control[] { add, remove });
+            AppliancesPage.Controls.Add(buttons);
         }
 
         // A new host gets the next free HostID (never one of a deleted or pending row) and a default type

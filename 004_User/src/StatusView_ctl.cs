@@ -16,12 +16,15 @@ namespace User
         internal StatusNodeDetail Detail = new StatusNodeDetail();
         private Dictionary<string, TreeNode> _nodes = new Dictionary<string, TreeNode>();
         private TestpointEventMessageFormatter _fmt;
+        private SplitContainer _split = new SplitContainer();
 
         public StatusView_ctl()
         {
-            SplitContainer split = new SplitContainer();
+            SplitContainer split = _split;
             split.Dock = DockStyle.Fill;
-            split.SplitterDistance = 300;
+            split.FixedPanel = FixedPanel.Panel1;
+            split.Size = new Size(800, 424);
+            split.SplitterDistance = 320;
             Tree.Dock = DockStyle.Fill;
             Tree.HideSelection = false;
             Tree.AfterSelect += (s, e) => { Detail.Target = e.Node.Tag; };
@@ -67,6 +70,9 @@ namespace User
             }
             Tree.ExpandAll();
             Tree.EndUpdate();
+            // nothing selected until the user picks a node: the detail sizes its cells to its width then
+            Tree.SelectedNode = null;
+            Detail.Controls.Clear();
         }
 
         private void onUpdate(object sender, WatchdogCommTestpointUpdateEventArgs e)
