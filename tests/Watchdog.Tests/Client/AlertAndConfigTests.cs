@@ -74,7 +74,11 @@ namespace Watchdog.Tests.Client
 
                 ConfigMain dialog = new ConfigMain();
                 dialog.Show();
-                TestDb.AddHost(dialog.Config.Hosts, 953, "127.0.0.43", HostType.tar);
+                ((Button)dialog.AppliancesPage.Controls.OfType<FlowLayoutPanel>().Single().Controls[0]).PerformClick();
+                DataRow added = ((DataRowView)dialog.HostsGrid.CurrentRow.DataBoundItem).Row;
+                added["FriendlyName"] = "lab";
+                added["Address"] = "127.0.0.43";
+                added["HostType"] = (int)HostType.tar;
                 dialog.Tabs.SelectedTab = dialog.TestpointsPage;
                 Application.DoEvents();
                 DataGridViewRow ping = dialog.OptionsGrid.Rows.Cast<DataGridViewRow>()
