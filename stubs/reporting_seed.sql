@@ -1,5 +1,5 @@
 -- Stand-in for the appliances' MySQL reporting databases: the tables the service's SQL testers
--- read (logdb for Enterprise Reporter, tar for Threat Analysis Reporter), a healthy set of rows,
+-- read (logdb for the ER reporting server, tar for the TAR reporting server), a healthy set of rows,
 -- and the account the service connects with. Loaded into the local MariaDB by db-setup.sh.
 CREATE DATABASE IF NOT EXISTS logdb;
 CREATE DATABASE IF NOT EXISTS tar;
