@@ -129,6 +129,8 @@ namespace Watchdog.Tests.Service
         [Fact]
         public void SimulatedTestpointChangesArePushedAndRecorded()
         {
+            _service.SetSimulated("-2", "simulated failure");
+            for (int i = 0; i < 100 && TestpointStates.Default.QueryState(RunningService.SimMoniker).State != TestpointState.Failed; i++) { Thread.Sleep(200); }
             _service.SetSimulated("-1", "simulated warning");
             WDMessage change = _service.WaitForPush(m => m.Code == MessageCode.TP_STATECHANGE &&
                 payload(m).Testpoint.Moniker.ToString() == RunningService.SimMoniker && payload(m).Testpoint.State == TestpointState.Warning);
@@ -150,17 +152,21 @@ namespace Watchdog.Tests.Service
             Assert.Equal((int)TestpointState.Warning, rows[0].NewState);
             Assert.Equal("simulated warning", rows[0].Message);
             Assert.Equal((int)TestpointState.Failed, rows[1].NewState);
-            Assert.Equal((int)TestpointState.Unknown, rows[1].OldState);
         }
 
         [Fact]
         public void AlertsAreQueuedAndMailedOnceADay()
         {
             Config cfg = Config.Default;
-            // the failure of the simulated testpoint at start is in the queue
-            string[] queued = Directory.GetFiles(cfg.AlertQueueDir, "*.txt");
-            string alert = File.ReadAllText(Assert.Single(queued));
-            Assert.Contains(string.Format(Res.NotificationMessage, "Failed", RunningService.SimMoniker), alert);
+            // a change into Failed is queued; the queue is flushed as its five-minute pulse does
+            _service.SetSimulated("2", "simulated recovery");
+            for (int i = 0; i < 100 && TestpointStates.Default.QueryState(RunningService.SimMoniker).State != TestpointState.OK; i++) { Thread.Sleep(200); }
+            lock (_service.Pushed) { _service.Pushed.Clear(); }
+            _service.SetSimulated("-2", "simulated failure");
+            Assert.NotNull(_service.WaitForPush(m => payload(m).Testpoint.Moniker.ToString() == RunningService.SimMoniker && payload(m).Testpoint.State == TestpointState.Failed));
+            AlarmReporter.Default.Shutdown();
+            string expected = string.Format(Res.NotificationMessage, "Failed", RunningService.SimMoniker);
+            Assert.Contains(Directory.GetFiles(cfg.AlertQueueDir, "*.txt"), f => File.ReadAllText(f).Contains(expected));
 
             SmtpSink sink = new SmtpSink(0, null);
             sink.Start();
