@@ -49,7 +49,6 @@ namespace LibWatchdog
             _has.Load(db);
             TestpointOptions options = new TestpointOptions();
             options.Load(db);
-            options.AcceptChanges();
             _testpointOptions = options;
             EmailNotificationConfig email = new EmailNotificationConfig();
             email.Load(db);

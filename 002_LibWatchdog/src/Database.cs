@@ -97,7 +97,6 @@ namespace LibWatchdog
             {
                 table.Load(rdr);
             }
-            table.AcceptChanges();
             return table;
         }
 

@@ -17,7 +17,7 @@ namespace User
         public static SlideshowQueue Default { get; set; }
 
         /// <summary>How long each slide stays on screen</summary>
-        internal int SlideMilliseconds = 4000;
+        private const int SlideMilliseconds = 4000;
 
         private readonly object _lock = new object();
         private readonly Queue<Testpoint> _queue = new Queue<Testpoint>();
@@ -98,7 +98,7 @@ namespace User
             }
             _timer.Stop();
             _showing = tp;
-            if (tp != null) { _timer.Interval = Math.Max(100, SlideMilliseconds); _timer.Start(); }
+            if (tp != null) { _timer.Interval = SlideMilliseconds; _timer.Start(); }
             try
             {
                 if (tp == null) { _form.Hide(); } else { _form.ShowSlide(tp); }

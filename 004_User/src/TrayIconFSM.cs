@@ -32,9 +32,6 @@ namespace User
             updateText();
         }
 
-        /// <summary>Text of the last balloon shown, or null</summary>
-        internal string LastBalloon { get; private set; }
-
         public void Shutdown()
         {
             _shutdown = true;
@@ -59,7 +56,6 @@ namespace User
             string text = String.Format("{0}: {1} - {2}", ActiveAlertsDlg.HostName(tp.Moniker.Hostname),
                 ActiveAlertsDlg.TestpointName(tp), tp.GetStateDescription());
             if (!String.IsNullOrEmpty(tp.Message)) { text += "\n" + tp.Message; }
-            LastBalloon = text;
             try
             {
                 _icon.ShowBalloonTip(5000, Properties.Resources.ProductName, text,

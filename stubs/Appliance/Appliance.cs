@@ -52,7 +52,7 @@ namespace Stubs
         public string Version { get; set; } = "2.2.00";
         /// <summary>Host of the block page that the gateway redirects to; by default this appliance's address.</summary>
         public string BlockPageHost { get; set; }
-        public string Category { get; set; } = "Blocked";
+        private const string Category = "Blocked";
         /// <summary>False: the gateway answers 200 OK with no redirect.</summary>
         public bool Blocking { get; set; } = true;
         /// <summary>A queued task answers "Task Queued" to this many 2403 polls, then "Task Complete".</summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using LibWatchdog;
 using Stubs;
 using Xunit;
@@ -39,7 +38,7 @@ namespace Watchdog.Tests.Service
 
                 gateway.Blocking = false;
                 List<UpdateEventArgs> none = probe(BlockUrls, "127.0.0.23", 3);
-                Assert.Equal(new[] { TestpointState.Unknown, TestpointState.Warning, TestpointState.Failed }, none.Select(u => u.Current.State).ToArray());
+                Assert.Equal(new[] { TestpointState.Unknown, TestpointState.Warning, TestpointState.Failed }, Probe.States(none));
                 Assert.Equal(Res.BlockFail, none[2].Current.Message);
             }
             finally

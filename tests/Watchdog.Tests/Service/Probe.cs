@@ -39,6 +39,11 @@ namespace Watchdog.Tests.Service
             lock (updates) { return new List<UpdateEventArgs>(updates); }
         }
 
+        public static TestpointState[] States(List<UpdateEventArgs> updates)
+        {
+            return updates.ConvertAll(u => u.Current.State).ToArray();
+        }
+
         public static Config LoadConfig()
         {
             Config.Default = new Config();

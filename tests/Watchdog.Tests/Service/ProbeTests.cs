@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using LibWatchdog;
 using Stubs;
 using Xunit;
@@ -9,11 +8,6 @@ namespace Watchdog.Tests.Service
 {
     public class ProbeTests
     {
-        private static TestpointState[] states(List<UpdateEventArgs> updates)
-        {
-            return updates.Select(u => u.Current.State).ToArray();
-        }
-
         [Fact]
         public void PingAnsweredIsOkUnansweredGoesWarningThenFailed()
         {
@@ -28,7 +22,7 @@ namespace Watchdog.Tests.Service
             try
             {
                 List<UpdateEventArgs> lost = Probe.Run(new IcmpEchoTestpointThread(Probe.Options(TestpointClass.IP_Ping)), "169.254.77.3/IP_Ping/1", 3);
-                Assert.Equal(new[] { TestpointState.Unknown, TestpointState.Warning, TestpointState.Failed }, states(lost));
+                Assert.Equal(new[] { TestpointState.Unknown, TestpointState.Warning, TestpointState.Failed }, Probe.States(lost));
                 Assert.Equal(TestpointState.Warning, lost[2].OldState);
             }
             finally
@@ -49,7 +43,7 @@ namespace Watchdog.Tests.Service
                     Probe.Run(new TcpConnectTestpointThread(81, Probe.Options(TestpointClass.TCP_Connect)), "127.0.0.22/TCP_Connect/1", 1)[0].Current.State);
                 appliance.SetPortOpen(88, false);
                 List<UpdateEventArgs> closed = Probe.Run(new TcpConnectTestpointThread(88, Probe.Options(TestpointClass.TCP_Connect)), "127.0.0.22/TCP_Connect/2", 3);
-                Assert.Equal(new[] { TestpointState.Unknown, TestpointState.Warning, TestpointState.Failed }, states(closed));
+                Assert.Equal(new[] { TestpointState.Unknown, TestpointState.Warning, TestpointState.Failed }, Probe.States(closed));
                 Assert.StartsWith("10061", closed[2].Current.Message);
             }
             finally
