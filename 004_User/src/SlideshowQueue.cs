@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using System.Threading;
 using System.Windows.Forms;
 using LibWatchdog;
 
@@ -9,8 +8,8 @@ namespace User
 {
     /// <summary>
     /// Shows failed testpoints one after another in a small topmost window at the bottom right of
-    /// the screen, when the desktop slideshow option is on. The window lives on the queue's own
-    /// background STA thread (its own message loop), started on the first Add.
+    /// the screen, when the desktop slideshow option is on. Created on the UI thread, which owns
+    /// the window and its timer.
     /// </summary>
     internal class SlideshowQueue
     {
@@ -21,12 +20,16 @@ namespace User
 
         private readonly object _lock = new object();
         private readonly Queue<Testpoint> _queue = new Queue<Testpoint>();
-        private readonly ManualResetEvent _ready = new ManualResetEvent(false);
-        private Thread _thread;
-        private SlideForm _form;
-        private System.Windows.Forms.Timer _timer;
+        private readonly SlideForm _form = new SlideForm();
+        private readonly System.Windows.Forms.Timer _timer = new System.Windows.Forms.Timer();
         private volatile Testpoint _showing;
         private bool _shutdown;
+
+        public SlideshowQueue()
+        {
+            IntPtr handle = _form.Handle;
+            _timer.Tick += delegate { showNext(); };
+        }
 
         /// <summary>Queued testpoints not yet shown</summary>
         public int Pending { get { lock (_lock) { return _queue.Count; } } }
@@ -42,22 +45,18 @@ namespace User
             {
                 if (_shutdown) { return; }
                 _queue.Enqueue(tp);
-                if (_thread == null)
-                {
-                    _thread = new Thread(run) { IsBackground = true, Name = "Slideshow" };
-                    _thread.SetApartmentState(ApartmentState.STA);
-                    _thread.Start();
-                }
             }
-            post(delegate { if (_showing == null) { showNext(); } });
+            // The window is gone once Shutdown ran
+            try { _form.BeginInvoke((MethodInvoker)delegate { if (_showing == null) { showNext(); } }); }
+            catch (InvalidOperationException) { }
         }
 
-        /// <summary>Drop the queue and hide the window; the idle background thread is left to end
-        /// with the process, since under Mono ending a second message loop ends the first one too</summary>
+        /// <summary>Drop the queue, stop the timer and the window; on the UI thread</summary>
         public void Shutdown()
         {
             lock (_lock) { _shutdown = true; _queue.Clear(); }
-            post(delegate { _timer.Stop(); _form.Hide(); });
+            _timer.Dispose();
+            _form.Dispose();
             _showing = null;
         }
 
@@ -67,27 +66,7 @@ namespace User
             return c != null && c.NotifyOptions.Desktop.SlideshowEnable;
         }
 
-        // Run m on the slide thread; false when there is none
-        private bool post(MethodInvoker m)
-        {
-            lock (_lock) { if (_thread == null || _thread == Thread.CurrentThread) { return false; } }
-            if (!_ready.WaitOne(5000)) { return false; }
-            try { _form.BeginInvoke(m); return true; }
-            catch (Exception) { return false; }
-        }
-
-        private void run()
-        {
-            _form = new SlideForm();
-            IntPtr handle = _form.Handle;
-            _timer = new System.Windows.Forms.Timer();
-            _timer.Tick += delegate { showNext(); };
-            _ready.Set();
-            try { Application.Run(); }
-            finally { _showing = null; _timer.Dispose(); _form.Dispose(); }
-        }
-
-        // On the slide thread: show the next queued testpoint, or hide the window
+        // On the UI thread: show the next queued testpoint, or hide the window
         private void showNext()
         {
             Testpoint tp = null;
