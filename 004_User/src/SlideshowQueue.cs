@@ -27,6 +27,7 @@ namespace User
 
         public SlideshowQueue()
         {
+            // The window's handle, so that Add can hand over before the first slide
             IntPtr handle = _form.Handle;
             _timer.Tick += delegate { showNext(); };
         }
