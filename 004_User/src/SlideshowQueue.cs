@@ -29,6 +29,7 @@ namespace User
         {
             // The window's handle, so that Add can hand over before the first slide
             IntPtr handle = _form.Handle;
+            _timer.Interval = SlideMilliseconds;
             _timer.Tick += delegate { showNext(); };
         }
 
@@ -78,7 +79,7 @@ namespace User
             }
             _timer.Stop();
             _showing = tp;
-            if (tp != null) { _timer.Interval = SlideMilliseconds; _timer.Start(); }
+            if (tp != null) { _timer.Start(); }
             try
             {
                 if (tp == null) { _form.Hide(); } else { _form.ShowSlide(tp); }
