@@ -70,16 +70,20 @@ namespace Watchdog
 
                         DirectoryInfo alertqueue = new DirectoryInfo(_cfg.AlertQueueDir);
 
-                        try
+                        foreach (FileInfo f in alertqueue.GetFiles("*.txt"))
                         {
-                            foreach (FileInfo f in alertqueue.GetFiles("*.txt"))
+                            try
                             {
                                 f.Delete();
                             }
-                        }
-                        catch (IOException)
-                        {
-                            // ignore attempts to delete in use files and directories and hidden/readonly file exceptions
+                            catch (IOException)
+                            {
+                                // ignore attempts to delete in use files and directories
+                            }
+                            catch (UnauthorizedAccessException)
+                            {
+                                // and hidden/readonly file exceptions
+                            }
                         }
                     }
                     else

@@ -32,16 +32,16 @@ namespace Watchdog
 		private void loadURI()
 		{
 			_Uris = new Uri[_testUrls.Length];
-			try
+			for (int i = 0, c = _testUrls.Length; i < c; i++)
 			{
-				for (int i = 0, c = _testUrls.Length; i < c; i++)
+				try
 				{
 					_Uris[i] = new UriBuilder(_testUrls[i]).Uri;
 				}
-			}
-			catch (UriFormatException e)
-			{
-                this.MyTrace(1, string.Format(CultureInfo.InvariantCulture, "Got errors when creating URI : {0}", e.ToString()));
+				catch (UriFormatException e)
+				{
+					this.MyTrace(1, string.Format(CultureInfo.InvariantCulture, "Got errors when creating URI : {0}", e.ToString()));
+				}
 			}
 		}
 
@@ -322,6 +322,8 @@ namespace Watchdog
 			}
 			catch (Exception exp)
 			{
+				WebException webExp = exp as WebException;
+				if (webExp != null && webExp.Response != null) webExp.Response.Close();
 				this.MyTrace(1, "HTTP block test for {0} failed to get HttpWebRequest from: {1} - {2}", Monikers[0].Hostname, uri, exp.Message);
 			}
 

@@ -26,10 +26,9 @@ namespace Watchdog
         private DateTime alertEmailSent = DateTime.Now;
         private string alertEmailMessage;
         /// <summary>
-        /// Static, so after one node-status query any instance of this class skips it for the life
-        /// of the process.
+        /// After one node-status query this instance skips it for the rest of its life.
         /// </summary>
-        private static bool getNodeStaused = false;
+        private bool getNodeStaused = false;
 
         public CMCTestpointThread()
         {
@@ -70,8 +69,9 @@ namespace Watchdog
                     if (response == null || (response != null && response.StartsWith("CMCP/1.0 0 OK")))
                     {
                         // Skips the status line and the Content-Length header prefix; the braces
-                        // in the template add two characters to the skipped length.
-                        backup = response.Substring(("CMCP/1.0 0 OK" + Environment.NewLine + "Content-Length: {0}").Length).Trim();
+                        // in the template add two characters to the skipped length. No response
+                        // leaves the backup unknown.
+                        backup = response == null ? null : response.Substring(("CMCP/1.0 0 OK" + Environment.NewLine + "Content-Length: {0}").Length).Trim();
                         // Finds or creates the HA entry for this host and backup before the backup
                         // result is reported.
                         HA ha = checkHATask(backup);
@@ -119,6 +119,7 @@ namespace Watchdog
                                         conn.Dispose();
                                         if (!normalResponse(ref message, response, backup))
                                         {
+                                            _state = TestpointState.Warning;
                                             break;
                                         }
 
@@ -194,6 +195,12 @@ namespace Watchdog
                         MyTrace(4, message);
                         setStateOK();
                     }
+                    else
+                    {
+                        _state = TestpointState.Warning;
+                        message = string.Format(CultureInfo.InvariantCulture, Resources.CMCFailed, host, response);
+                        MyTrace(1, message);
+                    }
                 }
                 else
                 {   // cmc does not support level 2 watchdog
@@ -231,7 +238,7 @@ namespace Watchdog
             string request = "CMCP/1.0 2405" + Environment.NewLine + "User-Agent: watchdog" +
                 Environment.NewLine + string.Format(CultureInfo.InvariantCulture, "Content-Length: {0}", content.Length) +
                 Environment.NewLine + Environment.NewLine + content;
-            string response = conn.Connect(request);
+            string response = conn.Connect(request) ?? string.Empty;
             conn.Dispose();
 
             if (response.StartsWith("CMCP/1.0 70 Failbacked"))
@@ -388,8 +395,8 @@ namespace Watchdog
             conn.Dispose();
 
             // Returns the text after the last line break when the response does not end with one;
-            // otherwise returns the whole response, which may be an error.
-            if (response.Contains(Environment.NewLine) && !response.EndsWith(Environment.NewLine))
+            // otherwise returns the whole response, which may be an error or null.
+            if (response != null && response.Contains(Environment.NewLine) && !response.EndsWith(Environment.NewLine))
             {
                 return response.Substring(response.LastIndexOf(Environment.NewLine)).Trim();
             }
@@ -404,9 +411,10 @@ namespace Watchdog
                 return false;
             }
 
-            // Ordinal text comparison, not numeric: "10.0" sorts below "2.1.00" and would be
-            // rejected.
-            return string.Compare(version , "2.1.00") > 0;
+            // Compared as numbers, so "10.0" ranks above "2.1.00"; a text that is no version
+            // (an error) is not supported.
+            Version number;
+            return Version.TryParse(version, out number) && number > new Version("2.1.00");
         }
 
         public static bool normalResponse(ref string message, string response, string host)

@@ -71,7 +71,7 @@ namespace Watchdog
             if (_con == null)
             {
                 string s = string.Format("Server={0};Uid={1};Pwd={2};",
-                    Monikers[0].Hostname, "watchdog", "<password>");
+                    Monikers[0].Hostname, _host.SqlAuthName, _host.SqlAuthPwd);
 
                 _con = new MySqlConnection(s);
             }

@@ -67,8 +67,15 @@ namespace Watchdog
 			}
 			catch (Exception ex)
 			{				
-				// An exception leaves both the state and the failure count unchanged; its message
-				// is reported instead.
+				// An exception counts as a failed reply; its message is reported.
+				if ((++_warningCount) >= _opt.FailedStateThreshold)
+				{
+					_state = TestpointState.Failed;
+				}
+				else if (_warningCount >= _opt.WarningStateThreshold)
+				{
+					_state = TestpointState.Warning;
+				}
 				msg = ex.Message;
 			}
 

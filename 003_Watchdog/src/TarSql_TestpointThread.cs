@@ -40,7 +40,7 @@ namespace Watchdog
             try{
             if(_con == null){
                 string s =string.Format("Server={0};Port={1};Uid={2};Pwd={3};", 
-                    Monikers[0].Hostname, _port, "watchdog", "<password>");
+                    Monikers[0].Hostname, _port, _host.SqlAuthName, _host.SqlAuthPwd);
 
                 _con = new MySqlConnection(s);
             }
@@ -92,8 +92,7 @@ namespace Watchdog
             }
             else
             {
-                // A failed run sends an empty message.
-                FireUpdated(TestpointState.Failed, state, string.Empty);
+                FireUpdated(TestpointState.Failed, state, message.ToString());
                 state = TestpointState.Failed;
             }
         }

@@ -29,8 +29,8 @@ namespace Watchdog
         }
 
         /// <summary>
-        /// Requires Initialize to have created the thread. Join may time out before the thread
-        /// ends, and items still queued are not saved.
+        /// Requires Initialize to have created the thread. The thread saves what is still queued
+        /// before it ends; Join may time out before that.
         /// </summary>
         public void Shutdown(int timeout)
         {
@@ -48,25 +48,33 @@ namespace Watchdog
             {
                 db.Open();
 
-                // At most one item is saved per loop and each loop sleeps 1000 ms, so the queue
-                // drains at about one item a second.
-                while (!_shutdownReq)
+                // Every queued item is saved in each loop, which then sleeps 1000 ms. The shutdown
+                // flag is read before the queue is drained, so what was queued before Shutdown
+                // is still saved.
+                bool stop = false;
+                while (!stop)
                 {
+                    stop = _shutdownReq;
                     try
                     {
-                        UpdateEventArgs e = null;
-                        lock (_queue)
+                        UpdateEventArgs e;
+                        do
                         {
-                            if (_queue.Count > 0)
+                            e = null;
+                            lock (_queue)
                             {
-                                e = _queue.Dequeue();
+                                if (_queue.Count > 0)
+                                {
+                                    e = _queue.Dequeue();
+                                }
+                            }
+
+                            if (e != null)
+                            {
+                                saveItem(db, e);
                             }
                         }
-
-                        if (e != null)
-                        {
-                            saveItem(db, e);
-                        }
+                        while (e != null);
                     }
                     catch (Exception)
                     {
@@ -75,7 +83,10 @@ namespace Watchdog
 
                     try
                     {
-                        Thread.Sleep(1000);
+                        if (!stop)
+                        {
+                            Thread.Sleep(1000);
+                        }
                     }
                     catch (ThreadInterruptedException)
                     {
@@ -131,9 +142,11 @@ namespace Watchdog
 
                     trans.Commit();
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
-                    // On failure the insert is rolled back and the item is dropped, not requeued.
+                    // On failure the insert is rolled back, traced and the item is dropped, not
+                    // requeued.
+                    MyTrace(1, "saveItem\tException caught\t{0}", ex.ToString());
                     trans.Rollback();
                 }
             }

@@ -198,8 +198,7 @@ namespace Watchdog
 
 		/// <summary>
 		/// Makes sure each testpoint has a row, in a single transaction. Existing rows are left as
-		/// they are. Any exception rolls back every insert made in this pass and returns without
-		/// reporting it.
+		/// they are. Any exception rolls back every insert made in this pass and is traced.
 		/// </summary>
 		private static void generateDatabaseTestpointRecords(TestpointStates states, LibWatchdog.Database db)
 		{
@@ -235,10 +234,11 @@ namespace Watchdog
 						}
 					}
 				}
-				catch (Exception)
+				catch (Exception e)
 				{
 					dbTransaction.Rollback();
 					isAllGood = false;
+					MyTrace("TestpointThreadPool\tTestpoint records rolled back: {0}", e);
 				}
 				if (isAllGood == false) return;
 				dbTransaction.Commit();

@@ -182,7 +182,7 @@ namespace Watchdog.DB
                 // For example, 250 passed of 1000 gives 25. A zero total does not throw, because
                 // double division yields Infinity or NaN.
                 resultValue = passedCount*100/totalCount;
-                msg.AppendFormat(Watchdog.Properties.Resources.PassedURLRatio, resultValue);
+                msg.AppendFormat(Watchdog.Properties.Resources.PassedURLRatio, passedCount, totalCount);
                 return true;
             }
             catch (Exception e)

@@ -28,6 +28,8 @@ namespace Watchdog.Tests.Service
                 Assert.Equal(TestpointState.OK, own.Current.State);
                 Assert.Equal("", own.Current.Message);
                 Assert.Contains("www.in-times.com", gateway.GatewayUrls[0]);
+                // a malformed URL in the list is skipped, the ones after it are still tried
+                Assert.Equal(TestpointState.OK, probe(new[] { "http://a b/", Res.BlockURL_2 }, "127.0.0.23", 1)[0].Current.State);
                 Assert.Equal(TestpointState.OK, Probe.Run(new BlockPageTestpointThread(new[] { Res.PBAURL_1, Res.PBAURL_2, Res.PBAURL_3 },
                     Probe.Options(TestpointClass.HTTP_Block)), "127.0.0.23/ProxyBlocker_HTTP_Block/1", 1)[0].Current.State);
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Threading;
 using LibWatchdog;
 using Stubs;
@@ -37,25 +38,32 @@ namespace Watchdog.Tests.Service
             backup.Start(3132);
             try
             {
-                UpdateEventArgs first = pulse();
+                // one console thread, two pulses: after the first, a failover is queued on the
+                // backup's console, as the block page test asks for it
+                HA afterFirst = null;
+                CMCTestpointThread console = new CMCTestpointThread { PulseInterval = 500 };
+                console.TestpointUpdated += (s, e) =>
+                {
+                    if (afterFirst != null) return;
+                    afterFirst = stored();
+                    string body = "127.0.0.31" + Environment.NewLine;
+                    TcpConnect conn = new TcpConnect("127.0.0.32", CMC.Port);
+                    string response = conn.Connect("CMCP/1.0 2401" + Environment.NewLine + "User-Agent: watchdog" + Environment.NewLine +
+                        "Content-Length: " + body.Length + Environment.NewLine + Environment.NewLine + body);
+                    conn.Dispose();
+                    HA row = cfg.HAs.FindByAddress("127.0.0.31")[0];
+                    row.TaskID = CMCTestpointThread.parseTaskID(response);
+                    row.State = HAState.FailoverQueued;
+                    row.Save();
+                };
+                List<UpdateEventArgs> pulses = Probe.Run(console, "127.0.0.31/CMC/1", 2);
+                UpdateEventArgs first = pulses[0];
                 Assert.Equal(TestpointState.OK, first.Current.State);
                 Assert.Equal(string.Format(Res.CMCGetBackupsOK, "127.0.0.31"), first.Current.Message);
-                HA ha = stored();
-                Assert.Equal("127.0.0.32", ha.Backup);
-                Assert.Equal(HAState.None, ha.State);
+                Assert.Equal("127.0.0.32", afterFirst.Backup);
+                Assert.Equal(HAState.None, afterFirst.State);
 
-                // a failover queued on the backup's console, as the block page test asks for it
-                string body = "127.0.0.31" + Environment.NewLine;
-                TcpConnect conn = new TcpConnect("127.0.0.32", CMC.Port);
-                string response = conn.Connect("CMCP/1.0 2401" + Environment.NewLine + "User-Agent: watchdog" + Environment.NewLine +
-                    "Content-Length: " + body.Length + Environment.NewLine + Environment.NewLine + body);
-                conn.Dispose();
-                HA row = cfg.HAs.FindByAddress("127.0.0.31")[0];
-                row.TaskID = CMCTestpointThread.parseTaskID(response);
-                row.State = HAState.FailoverQueued;
-                row.Save();
-
-                UpdateEventArgs done = pulse();
+                UpdateEventArgs done = pulses[1];
                 Assert.Equal(TestpointState.OK, done.Current.State);
                 Assert.Equal(string.Format(Res.CMCDoFailoverCompleted, "127.0.0.31", "127.0.0.32"), done.Current.Message);
                 Assert.Equal(HAState.Node, stored().State);

@@ -83,6 +83,11 @@ namespace Watchdog.Tests.Service
                 Assert.Equal(Res.NoDataReturn, message);
             }
 
+            // the host's own SQL account is used: a wrong password fails
+            CommonDataset.vw_HostRow denied = TestDb.AddHost(new Hosts(), 1, "127.0.0.1", HostType.tar);
+            denied.SqlAuthPwd = "wrong";
+            Assert.Equal(TestpointState.Failed, Probe.Run(new TarSql_TestpointThread(new Host(denied)), "127.0.0.1/SQL_TAR_DBStatus/1", 1)[0].Current.State);
+
             // a host of another type is reached on port 3307, where nothing listens
             UpdateEventArgs failed = Probe.Run(new TarSql_TestpointThread(host(HostType.sr, "127.0.0.1"), 3307), "127.0.0.1/SQL_TAR_DBStatus/1", 1)[0];
             Assert.Equal(TestpointState.Failed, failed.Current.State);

@@ -14,6 +14,9 @@ namespace Watchdog.Tests.Service
             TestDb.Open();
             List<UpdateEventArgs> ok = Probe.Run(new IcmpEchoTestpointThread(Probe.Options(TestpointClass.IP_Ping)), "127.0.0.1/IP_Ping/1", 1);
             Assert.Equal(TestpointState.OK, ok[0].Current.State);
+            // a name that does not resolve fails as an unanswered ping does
+            Assert.Equal(new[] { TestpointState.Unknown, TestpointState.Warning, TestpointState.Failed },
+                Probe.States(Probe.Run(new IcmpEchoTestpointThread(Probe.Options(TestpointClass.IP_Ping)), "no-such-host.invalid/IP_Ping/1", 3)));
 
             // a link of the test's own to a namespace, where nobody holds 169.254.77.3
             Probe.Sh("ip netns add wdping; ip link add wdping0 type veth peer name wdping1; ip link set wdping1 netns wdping; " +

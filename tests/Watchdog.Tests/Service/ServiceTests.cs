@@ -155,6 +155,24 @@ namespace Watchdog.Tests.Service
         }
 
         [Fact]
+        public void ChangesStillQueuedAtShutdownAreAllRecorded()
+        {
+            string marker = Guid.NewGuid().ToString("N");
+            TestpointStateDataRecorder recorder = new TestpointStateDataRecorder();
+            recorder.Initialize();
+            for (int i = 0; i < 5; i++)
+            {
+                recorder.OnTestpointUpdated(this, new UpdateEventArgs(new TestpointMoniker("127.0.0.41/TCP_Connect/2"),
+                    i % 2 == 0 ? TestpointState.Warning : TestpointState.OK, i % 2 == 0 ? TestpointState.OK : TestpointState.Warning, marker, null));
+            }
+            recorder.Shutdown(10000);
+
+            TestpointEventList history = new TestpointEventList();
+            history.Refresh(TestDb.Open());
+            Assert.Equal(5, history.Cast<CommonDataset.vw_TestpointEventRow>().Count(r => r.Message == marker));
+        }
+
+        [Fact]
         public void AlertsAreQueuedAndMailedOnceADay()
         {
             Config cfg = Config.Default;
