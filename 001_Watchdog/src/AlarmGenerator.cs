@@ -57,7 +57,9 @@ namespace Watchdog
                         // start the 24-hour wait.
                         if (body.Length > 0) {
                             AdminEmail.Default.SendMail(
-                                string.Format(System.Globalization.CultureInfo.InvariantCulture, Properties.Resources.EmailAlert, Environment.MachineName),
+                                string.Format(System.Globalization.CultureInfo.InvariantCulture, Properties.Resources.EmailAlert, Environment.MachineName,
+                                    _cfg.NotifyOptions.Email.SenderAddress, _cfg.NotifyOptions.Email.Recipient, Environment.MachineName,
+                                    files.Length, _cfg.NotifyOptions.Email.ServerAddress),
                                 body.ToString(),
                                 null);
                             _state.LastNotificationTime = DateTime.Now;

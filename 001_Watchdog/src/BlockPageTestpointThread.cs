@@ -17,8 +17,7 @@ namespace Watchdog
         {
             this._opt = opt;
             this._testUrls = testUrls;
-            // Bad URLs are only traced: parsing stops at the first one, so that slot and all later
-            // ones stay null.
+            // Bad URLs are only traced, and their slots stay null.
             this.loadURI();
 
             // Example: TestFreqSeconds 30 gives a pulse every 30000 ms.
@@ -29,10 +28,10 @@ namespace Watchdog
         {
             this._Uris = new Uri[this._testUrls.Length];
 
-            try
+            for (int i = 0, j = this._testUrls.Length; i < j; i++)
             {
-                // A UriFormatException ends the whole loop, not just this entry.
-                for (int i = 0, j = this._testUrls.Length; i < j; i++)
+                // A UriFormatException skips only this entry.
+                try
                 {
 
                     this.MyTrace(2,
@@ -40,10 +39,10 @@ namespace Watchdog
 
                     this._Uris[i] = new Uri(this._testUrls[i]);
                 }
-            }
-            catch (UriFormatException utfe)
-            {
-                this.MyTrace(1, string.Format(CultureInfo.InvariantCulture, "Got errors when creating URI : {0}", utfe.ToString()));
+                catch (UriFormatException utfe)
+                {
+                    this.MyTrace(1, string.Format(CultureInfo.InvariantCulture, "Got errors when creating URI : {0}", utfe.ToString()));
+                }
             }
         }
 
@@ -156,7 +155,7 @@ namespace Watchdog
                 }
                 catch (Exception e)
                 {
-                    // Only isBlockPage, parseHost and the HA calls can throw here. The loop then
+                    // Only isBlockPage, IsSameHost and the HA calls can throw here. The loop then
                     // goes on to the next URL.
                     this.MyTrace(1, "HTTP block test failed on parsing http response for host: {0} --- {1} --- {2}", host, location, e.ToString());
                 }
@@ -310,7 +309,7 @@ namespace Watchdog
                                 ha.State = failover ? LibWatchdog.HAState.Node : LibWatchdog.HAState.Idle;
                                 message = string.Format(CultureInfo.InvariantCulture,
                                     failover ? Properties.Resources.CMCDoFailoverCompleted : Properties.Resources.CMCDoFailbackCompleted,
-                                    host);
+                                    host, backup);
                             }
 
                             ha.Save();
@@ -341,7 +340,7 @@ namespace Watchdog
                         if (response.StartsWith(CMC.NotFound))
                         {
                             message = string.Format(CultureInfo.InvariantCulture,
-                                Properties.Resources.CMCNotFound, backup);
+                                Properties.Resources.CMCNotFound, backup, response);
 
                             return false;
                         }
@@ -367,6 +366,12 @@ namespace Watchdog
             }
             catch (Exception e)
             {
+                // An error status comes as a WebException whose response must still be closed.
+                WebException we = e as WebException;
+                if (we != null && we.Response != null)
+                {
+                    we.Response.Close();
+                }
                 this.MyTrace(1, "HTTP block test for {0} failed to get HttpWebRequest from: {1} - {2}",
                     Monikers[0].Hostname, uri, e.Message);
             }
@@ -376,10 +381,10 @@ namespace Watchdog
 
         private string parseHost(string url)
         {
-            if (url.Length > 7 && url.Contains(":"))
+            Uri uri;
+            if (Uri.TryCreate(url, UriKind.Absolute, out uri))
             {
-                string s = url.Substring(7);
-                return s.Remove(s.IndexOf(":"));
+                return uri.DnsSafeHost;
             }
             return null;
         }

@@ -25,7 +25,7 @@ namespace Watchdog
         public const string NotSupported = "CMCP/1.0 101 Not Supported";
         public const string Ok = "CMCP/1.0 0 OK";
         /// <summary>
-        /// Compared as a string by supportCMC; a version must sort strictly after this one.
+        /// Compared as a version number by supportCMC; a version must be strictly greater.
         /// </summary>
         public const string SupportedVersion = "2.0.15";
         public const string TaskCompleted = "CMCP/1.0 61 Task Complete";

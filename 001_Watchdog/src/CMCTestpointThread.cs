@@ -126,8 +126,9 @@ namespace Watchdog
 
                                         if (!normalResponse(ref message, response, backup))
                                         {
-                                            // An unreachable or unsupporting console leaves the
-                                            // state as it was, and the counter below goes up.
+                                            // An unreachable or unsupporting console gives
+                                            // Warning, so the counter below goes up.
+                                            this._state = LibWatchdog.TestpointState.Warning;
                                             break;
                                         }
 
@@ -145,7 +146,7 @@ namespace Watchdog
                                             message = string.Format(CultureInfo.InvariantCulture,
                                                 (state == LibWatchdog.HAState.CMCManage
                                                      ? Properties.Resources.CMCDoFailoverCompleted
-                                                     : Properties.Resources.CMCDoFailbackCompleted), host);
+                                                     : Properties.Resources.CMCDoFailbackCompleted), host, backup);
                                             this.MyTrace(4, message);
                                             sendAlertEmail(message);
                                             break;
@@ -199,6 +200,13 @@ namespace Watchdog
                         this.MyTrace(4, message);
                         setStateOK();
                     }
+                    else
+                    {
+                        this._state = LibWatchdog.TestpointState.Warning;
+                        message = string.Format(CultureInfo.InvariantCulture, Properties.Resources.CMCFailed,
+                            host, response);
+                        this.MyTrace(1, message);
+                    }
                 }
                 else
                 {
@@ -244,10 +252,10 @@ namespace Watchdog
                       string.Format(CultureInfo.InvariantCulture, CMC.ContentLength, request2.Length) + Environment.NewLine + Environment.NewLine +
                       request2;
 
-            string response = tcpConnect.Connect(request);
+            string response = tcpConnect.Connect(request) ?? string.Empty;
             tcpConnect.Dispose();
 
-            // A null response would throw here, since only StartsWith is called on it.
+            // No response (backup unreachable) matches none of these and leaves the row as it is.
             if (response.StartsWith(CMC.Failbacked))
             {
                 ha.State = LibWatchdog.HAState.Idle;
@@ -358,7 +366,7 @@ namespace Watchdog
                             ha.State =  failover ? LibWatchdog.HAState.Node : LibWatchdog.HAState.Idle;
                             message = string.Format(CultureInfo.InvariantCulture,
                                 failover ? Properties.Resources.CMCDoFailoverCompleted : Properties.Resources.CMCDoFailbackCompleted,
-                                host);
+                                host, backup);
                             this.sendAlertEmail(message);
                         }
 
@@ -369,7 +377,7 @@ namespace Watchdog
 
                     if (response.StartsWith(CMC.NotFound))
                     {
-                        message = string.Format(CultureInfo.InvariantCulture, Properties.Resources.CMCNotFound, backup);
+                        message = string.Format(CultureInfo.InvariantCulture, Properties.Resources.CMCNotFound, backup, response);
                         return false;
                     }
                 }
@@ -423,9 +431,10 @@ namespace Watchdog
                 return false;
             }
 
-            // Ordinal string order is not numeric version order: "2.0.9" sorts after "2.0.15". The
-            // version must be strictly greater.
-            return string.Compare(version, CMC.SupportedVersion) > 0;
+            // Compared as numbers, so "2.0.9" ranks below "2.0.15" and "10.0" above it. The version
+            // must be strictly greater; a text that is no version (an error) is not supported.
+            Version number;
+            return Version.TryParse(version, out number) && number > new Version(CMC.SupportedVersion);
         }
 
         /// <summary>

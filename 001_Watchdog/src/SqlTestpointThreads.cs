@@ -88,22 +88,19 @@ namespace Watchdog
                 state = TestpointState.OK;
             }
             else {
-                // On failure the tester's message is not passed on; an empty string is reported
-                // instead.
-                FireUpdated(TestpointState.FailPermanent, state, string.Empty);
+                FireUpdated(TestpointState.FailPermanent, state, msg.ToString());
                 state = TestpointState.FailPermanent;
             }
         }
 
         void connectFail() {
-            // Because _state is set first, the event's new and previous state are both
-            // FailPermanent.
-            _state = TestpointState.FailPermanent;
+            // The event carries the previous state; _state is set only afterwards.
             string msg = string.Format(
                 CultureInfo.InvariantCulture,
                 Properties.Resources.MySQLConnectFail
             );
             FireUpdated(TestpointState.FailPermanent, _state, msg);
+            _state = TestpointState.FailPermanent;
         }
     }
 
@@ -321,8 +318,12 @@ namespace Watchdog
                 MyTrace(TraceHelp.TraceLevel.Debug, message);
             }
             catch (Exception e) {
-                // An exception leaves the state and the failure count unchanged; only its message
-                // is reported.
+                // An exception counts as a failed reply; its message is reported.
+                if (++_warningCount >= _opt.FailedStateThreshold)
+                    _state = TestpointState.FailPermanent;
+                else if (_warningCount >= _opt.WarningStateThreshold)
+                    _state = TestpointState.Warning;
+
                 message = e.Message;
             }
 

@@ -43,30 +43,39 @@ namespace Watchdog
 			using (Database _db = new Database())
 			{
 				_db.Open();
-				while (!_shutdownReq)
+				bool stop = false;
+				while (!stop)
 				{
+					// Read before the queue is drained, so what was queued before Shutdown is
+					// still saved.
+					stop = _shutdownReq;
 					// A failed save is dropped, not requeued, so one bad item cannot stall the
 					// rest of the queue.
 					try
 					{
-						TestpointThread.UpdateEventArgs tp = null;
+						TestpointThread.UpdateEventArgs tp;
 
-						lock (_queue)
+						// Every queued item is saved in each pass.
+						do
 						{
-							if (_queue.Count > 0)
-								tp = _queue.Dequeue();
-						}
+							tp = null;
+							lock (_queue)
+							{
+								if (_queue.Count > 0)
+									tp = _queue.Dequeue();
+							}
 
-						if (tp != null)
-							saveItem(_db, tp);
+							if (tp != null)
+								saveItem(_db, tp);
+						}
+						while (tp != null);
 					}
 					catch (Exception) { }
 
 					try
 					{
-						// At most one item is saved per second, so a burst of changes drains
-						// slowly.
-						Thread.Sleep(1000);
+						if (!stop)
+							Thread.Sleep(1000);
 					}
 					catch (ThreadInterruptedException) { }
 				}
@@ -110,8 +119,9 @@ namespace Watchdog
 						MyTrace(1, "saveItem\tExecuteNonQuery reports {0} rows updated for {1}", rc, tp.Current.Moniker);
 					t.Commit();
 				}
-				catch (Exception)
+				catch (Exception ex)
 				{
+					MyTrace(1, "saveItem\tException caught\t{0}", ex.ToString());
 					t.Rollback();
 				}
 			}

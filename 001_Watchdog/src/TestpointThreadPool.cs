@@ -201,6 +201,7 @@ namespace Watchdog
 				{
 					tran.Rollback();
 					commitTransaction = false;
+					throw;
 				}
 				if (commitTransaction)
 					tran.Commit();

@@ -48,9 +48,10 @@ namespace Watchdog.DB
                     return false;
                 }
             }
-            catch
+            catch (System.Exception ex)
             {
-                // A query exception returns false with an empty message.
+                // A query exception returns false with the exception's message.
+                msg.Append(ex.Message);
                 return false;
             }
 

@@ -8,9 +8,11 @@ namespace Watchdog.DB
     public class ERLastLogTimeTester : AbstractMysqlDBTester
     {
         int LAST_LOGFILE_AGE_THRESHOLD_HOURS;
+        string _server;
 
         public ERLastLogTimeTester(MySqlConnection con) : base(con)
         {
+            _server = con.DataSource;
         }
 
         protected override void Init()
@@ -37,14 +39,15 @@ namespace Watchdog.DB
                 if (LastFileTime > DateTime.Now.AddHours(-LAST_LOGFILE_AGE_THRESHOLD_HOURS))
                 {
                     msg.AppendLine(Properties.Resources.DatabaseFine);
-                    msg.AppendFormat(Properties.Resources.LastLogTime, LastFileTime);
+                    msg.AppendFormat(Properties.Resources.LastLogTime, LastFileTime, DateTime.Now);
                     bRet = true;
                 }
                 else
                 {
                     // The query succeeded, so the database line opens both outcomes.
                     msg.AppendLine(Properties.Resources.DatabaseFine);
-                    msg.AppendFormat(Properties.Resources.LastLogTimeTooOld, LastFileTime);
+                    msg.AppendFormat(Properties.Resources.LastLogTimeTooOld, LastFileTime, LAST_LOGFILE_AGE_THRESHOLD_HOURS * 60,
+                        _server, LastFileTime, DateTime.Now, _server);
                     bRet = false;
                 }
             }

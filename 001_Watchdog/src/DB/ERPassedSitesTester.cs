@@ -43,7 +43,7 @@ namespace Watchdog.DB
                 // an exception.
                 resultValue = (nPass * 100) / nTotal;
 
-                msg.AppendFormat(Watchdog.Properties.Resources.PassedURLRatio, resultValue);
+                msg.AppendFormat(Watchdog.Properties.Resources.PassedURLRatio, nPass, nTotal);
 
                 return true;
             }
