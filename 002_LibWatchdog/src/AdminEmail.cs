@@ -147,8 +147,10 @@ namespace LibWatchdog
 
                 mm.Subject = item.Subject;
 
-                SmtpClient clnt = new SmtpClient(host, port);
-                clnt.Send(mm);
+                using (SmtpClient clnt = new SmtpClient(host, port))
+                {
+                    clnt.Send(mm);
+                }
                 // _config is read again here outside the lock, so the reported recipient can
                 // differ from the actual one if the config was swapped.
                 item.ResultMessage =

@@ -94,7 +94,8 @@ namespace LibWatchdog
         }
         _pendingQueue.Clear();
       }
-      catch (Exception) {
+      catch (Exception e) {
+        TraceHelp.Default.Write(TraceHelp.Channel.General, TraceHelp.Event.Error, "flushQueue\tException caught\t{0}", e.ToString());
         return false;
       }
       return true;

@@ -74,6 +74,7 @@ namespace LibWatchdog
 
       System.Collections.IDictionary properties = new System.Collections.Hashtable();
       properties["portName"] = portName;
+      properties["name"] = portName;
       properties["authorizedGroup"] = "Users";
       properties["exclusiveAddressUse"] = false;
 

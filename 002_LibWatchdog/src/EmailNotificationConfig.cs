@@ -69,7 +69,10 @@ namespace LibWatchdog
             if (db == null) { throw new ArgumentNullException("db"); }
             // The view is expected to hold a single row. Item reads Rows[0], so an empty result
             // makes every shortcut accessor throw.
-            this.Load(db.QueryReader(DatabaseView.vw_EmailNotifySettings));
+            using (System.Data.IDataReader rdr = db.QueryReader(DatabaseView.vw_EmailNotifySettings))
+            {
+                this.Load(rdr);
+            }
         }
 
         /// <summary>

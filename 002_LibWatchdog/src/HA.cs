@@ -231,9 +231,9 @@ namespace LibWatchdog
                 }
                 catch
                 {
-                    // The exception is swallowed after rollback, so the caller sees no failure,
-                    // only a row that is still dirty.
+                    // The exception is passed on after rollback, and the row stays dirty.
                     trans.Rollback();
+                    throw;
                 }
             }
         }

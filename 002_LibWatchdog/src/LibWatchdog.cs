@@ -50,7 +50,7 @@ namespace LibWatchdog
             }
             public static bool operator !=(SqlER s1, SqlER s2)
             {
-                return true;
+                return !(s1 == s2);
             }
 		}
 
@@ -76,7 +76,7 @@ namespace LibWatchdog
         }
         public static bool operator !=(TestpointGroup t1, TestpointGroup t2)
         {
-            return true;
+            return !(t1 == t2);
         }
 
 	}
@@ -393,7 +393,7 @@ namespace LibWatchdog
                     new TcpSock( 808, Properties.Resources.Port808Desc,		Properties.Resources.Port808Title ),
                     new TcpSock(1443, Properties.Resources.Port1443Desc,	Properties.Resources.Port1443Title ),
                     new TcpSock(8080, Properties.Resources.Port8080Desc,	Properties.Resources.Port8080Title ),
-                    new TcpSock(8443, Properties.Resources.Port8843Desc,	Properties.Resources.Port8843Title ),
+                    new TcpSock(8443, Properties.Resources.Port8443Desc,	Properties.Resources.Port8443Title ),
 			    } ),
 
 		    new ProductTypeDefinition( HostType.r3000_mob,
@@ -421,7 +421,7 @@ namespace LibWatchdog
 			    new TcpSock[] {
                     new TcpSock(  88, Properties.Resources.Port88DescER, 	Properties.Resources.Port88TitleER ),
                     new TcpSock(8080, Properties.Resources.Port8080Desc, 	Properties.Resources.Port8080Title ),
-                    new TcpSock(8443, Properties.Resources.Port8843Desc, 	Properties.Resources.Port8843Title )  } ),
+                    new TcpSock(8443, Properties.Resources.Port8443Desc, 	Properties.Resources.Port8443Title )  } ),
 
 		    new ProductTypeDefinition( HostType.tar,
 			    Properties.Resources.NameFriendlyTAR,
@@ -502,7 +502,7 @@ namespace LibWatchdog
             }
             public static bool operator !=(TcpSock s1, TcpSock s2)
             {
-                return true;
+                return !(s1 == s2);
             }
         }
 
@@ -627,7 +627,7 @@ namespace LibWatchdog
         }
         public static bool operator !=(ProductTypeDefinition p1, ProductTypeDefinition p2)
         {
-            return true;
+            return !(p1 == p2);
         }
 	}
 
@@ -725,15 +725,16 @@ namespace LibWatchdog
             // FileMode.Create truncates an existing file, so Save writes the full current set. The
             // file is written as UTF-16 (Encoding.Unicode), and Load reads it with the same
             // encoding, so both must change together.
-            StreamWriter w = new StreamWriter(new FileStream(_path, FileMode.Create, FileAccess.Write, FileShare.Read), Encoding.Unicode);
-            foreach (System.Collections.DictionaryEntry e in this)
+            using (StreamWriter w = new StreamWriter(new FileStream(_path, FileMode.Create, FileAccess.Write, FileShare.Read), Encoding.Unicode))
             {
-                // StringDictionary stores keys in lower case, so saved keys come out lower-cased.
-                // A value containing a newline would be split into separate lines on the next
-                // Load.
-                w.WriteLine("{0}={1}", e.Key, e.Value);
+                foreach (System.Collections.DictionaryEntry e in this)
+                {
+                    // StringDictionary stores keys in lower case, so saved keys come out lower-cased.
+                    // A value containing a newline would be split into separate lines on the next
+                    // Load.
+                    w.WriteLine("{0}={1}", e.Key, e.Value);
+                }
             }
-            w.Close();
         }
 
         public bool FileExists { get { return File.Exists(_path); } }
@@ -748,11 +749,13 @@ namespace LibWatchdog
             bool ret = false;
             try
             {
-                StreamReader r = new StreamReader(new FileStream(_path, FileMode.Open, FileAccess.Read, FileShare.Read), Encoding.Unicode);
-                // Only '\n' splits lines; a "\r" left from CRLF text is removed by the Trim calls
-                // below, so values never end in a carriage return.
-                string[] lines = r.ReadToEnd().Split(new char[] { '\n' });
-                r.Close();
+                string[] lines;
+                using (StreamReader r = new StreamReader(new FileStream(_path, FileMode.Open, FileAccess.Read, FileShare.Read), Encoding.Unicode))
+                {
+                    // Only '\n' splits lines; a "\r" left from CRLF text is removed by the Trim calls
+                    // below, so values never end in a carriage return.
+                    lines = r.ReadToEnd().Split(new char[] { '\n' });
+                }
 
                 foreach (string s in lines)
                 {

@@ -38,7 +38,10 @@ namespace LibWatchdog
         {
             if (db == null) { throw new ArgumentNullException("db"); }
             Clear();
-            Load(db.QueryReader(DatabaseView.vw_TestpointEvent));
+            using (System.Data.IDataReader rdr = db.QueryReader(DatabaseView.vw_TestpointEvent))
+            {
+                Load(rdr);
+            }
         }
     }
 }

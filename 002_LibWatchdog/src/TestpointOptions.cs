@@ -34,7 +34,10 @@ namespace LibWatchdog
             if (db == null) { throw new ArgumentNullException("db"); }
             // This adds the rows of the view to whatever rows this table already holds; nothing is
             // cleared first.
-            this.Load(db.QueryReader(DatabaseView.vw_TestpointOption));
+            using (IDataReader rdr = db.QueryReader(DatabaseView.vw_TestpointOption))
+            {
+                this.Load(rdr);
+            }
         }
 
         /// <summary>

@@ -92,6 +92,7 @@ namespace User
                 if (restart) //Restart only.
                 {
                     //Tear down the easy stuff.
+                    WatchdogComm.Default.TestpointStateChanged -= OnTestpointStateChange;
                     UI_AlertFSM.Default.Close();
                     UI_AlertFSM.Default = null;
                     ActiveAlertsDlg.Default.Dispose();

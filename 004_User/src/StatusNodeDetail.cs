@@ -60,6 +60,8 @@ namespace User
             }
             SuspendLayout();
 
+            // The rows of the previous selection are disposed, not only removed.
+            for (int i = Controls.Count - 1; i >= 0; i--) { Controls[i].Dispose(); }
             Controls.Clear();
 
             String hostInfo = String.Empty;
@@ -132,6 +134,8 @@ namespace User
             }
             SuspendLayout();
 
+            // The rows of the previous selection are disposed, not only removed.
+            for (int i = Controls.Count - 1; i >= 0; i--) { Controls[i].Dispose(); }
             Controls.Clear();
             addDetailRow(Properties.Resources.DetailPanelName, h.Item.FriendlyName);
             addDetailRow(Properties.Resources.DetailPanelHostname, hostAddr);

@@ -65,9 +65,10 @@ namespace User {
          setMode( ModeId.Log );
       }
       private void Configuration_click( object sender,EventArgs e ) {
-         ConfigMain dlg = new ConfigMain();
-         if( dlg.ShowDialog( this ) == DialogResult.OK ) {
-            Reload();
+         using( ConfigMain dlg = new ConfigMain() ) {
+            if( dlg.ShowDialog( this ) == DialogResult.OK ) {
+               Reload();
+            }
          }
       }
 
@@ -166,8 +167,9 @@ namespace User {
       }
 
       private void About_click( object sender,EventArgs e ) {
-         About dlg = new About();
-         dlg.ShowDialog( this );
+         using( About dlg = new About() ) {
+            dlg.ShowDialog( this );
+         }
       }
 
       private void Help_click( object sender,EventArgs e ) {

@@ -82,6 +82,12 @@ namespace Watchdog.Tests.Client
                 string[] lines = Clipboard.GetText().Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
                 Assert.Equal(cells.Length / 2, lines.Length);
                 Assert.Equal(cells[0] + "\t" + cells[1], lines[0]);
+
+                // selecting the host rebuilds the detail: the testpoint's rows are disposed
+                Control[] shown = status.Detail.Controls.Cast<Control>().ToArray();
+                status.Tree.SelectedNode = host;
+                Ui.WaitFor(() => status.Detail.Controls.Count > 0 && status.Detail.Controls[0] != shown[0]);
+                Assert.All(shown, c => Assert.True(c.IsDisposed));
                 Ui.Stop(form);
             });
         }
