@@ -66,12 +66,11 @@ namespace Watchdog
                     content = "CMCP/1.0 2253" + Environment.NewLine + "User-Agent: watchdog" + Environment.NewLine + Environment.NewLine;
                     response = conn.Connect(content);
                     conn.Dispose();
-                    if (response == null || (response != null && response.StartsWith("CMCP/1.0 0 OK")))
+                    if (response != null && response.StartsWith("CMCP/1.0 0 OK"))
                     {
                         // Skips the status line and the Content-Length header prefix; the braces
-                        // in the template add two characters to the skipped length. No response
-                        // leaves the backup unknown.
-                        backup = response == null ? null : response.Substring(("CMCP/1.0 0 OK" + Environment.NewLine + "Content-Length: {0}").Length).Trim();
+                        // in the template add two characters to the skipped length.
+                        backup = response.Substring(("CMCP/1.0 0 OK" + Environment.NewLine + "Content-Length: {0}").Length).Trim();
                         // Finds or creates the HA entry for this host and backup before the backup
                         // result is reported.
                         HA ha = checkHATask(backup);
@@ -187,7 +186,7 @@ namespace Watchdog
                             _state = TestpointState.Warning;
                         }
                     }
-                    else if (response.StartsWith("CMCP/1.0 2 No Content") || response.StartsWith("CMCP/1.0 101 Not Supported"))
+                    else if (response != null && (response.StartsWith("CMCP/1.0 2 No Content") || response.StartsWith("CMCP/1.0 101 Not Supported")))
                     {   // server has no downloaded backup
                         // remove ha element
                         Config.Default.HAs.Remove(host);
