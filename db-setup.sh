@@ -7,7 +7,7 @@ if ! mysqladmin ping --silent >/dev/null 2>&1; then
   service mariadb start >/dev/null 2>&1 || { (mysqld_safe >/dev/null 2>&1 &); }
   for i in $(seq 1 30); do mysqladmin ping --silent >/dev/null 2>&1 && break; sleep 1; done
 fi
-mysql < 002_LibWatchdog/sql/wd_data.sql
+mysql < LibWatchdog/sql/wd_data.sql
 mysql -e "CREATE USER IF NOT EXISTS 'wdservice'@'%' IDENTIFIED BY 'wdservice';
           GRANT ALL ON wd_data.* TO 'wdservice'@'%';"
 for f in stubs/*.sql; do [ -e "$f" ] && mysql < "$f"; done
