@@ -119,7 +119,7 @@ namespace User
             finally
             {
                 // Runs even if the form throws, so the help object is always disposed.
-                if (help != null) { ((IDisposable)help).Dispose(); }
+                if (help != null) { help.Dispose(); }
             }
         }
 
