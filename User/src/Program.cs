@@ -124,7 +124,7 @@ namespace User
         }
 
         /// <summary>
-        /// Only checks whose new state is Alert are queued for display.
+        /// Only checks whose new state is Failed are queued for display.
         /// </summary>
         static void OnTestpointStateChange(object sender, WatchdogCommTestpointUpdateEventArgs e)
         {
