@@ -95,8 +95,7 @@ namespace User
 
         private void setRowSize()
         {
-            var rs = RowStyles;
-            foreach (RowStyle oRowStyle in rs)
+            foreach (RowStyle oRowStyle in RowStyles)
             {
                 oRowStyle.SizeType = SizeType.Absolute;
                 oRowStyle.Height = 20;
@@ -112,7 +111,7 @@ namespace User
             valueLabel.Text = valueText;
             // Each line gets 1.3 times the font height; with a 13-pixel font, five lines give 16 *
             // 5 = 80 pixels, since the cast truncates before multiplying.
-            double lineHeight = ((double)valueLabel.Font.Height) * 1.3;
+            double lineHeight = valueLabel.Font.Height * 1.3;
 
             int ColumnOneWidth = (int)this.ColumnStyles[0].Width;
             // The value column takes the panel width minus the first column and a 20-pixel margin.
