@@ -27,9 +27,9 @@ namespace User
         /// <summary>
         /// The reading with its unit, and the label it goes under
         /// </summary>
-        public string FormatValue(TestpointClass xclass, double value, out string label)
+        public string FormatValue(TestpointClass testpointClass, double value, out string label)
         {
-            switch (xclass)
+            switch (testpointClass)
             {
                 case TestpointClass.SQL_ER_LastLogTime:
                     label = "Last log time";
