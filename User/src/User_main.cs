@@ -162,8 +162,7 @@ namespace User {
       }
 
       private void Alerts_click( object sender,EventArgs e ) {
-         ActiveAlertsDlg dlg = ActiveAlertsDlg.Default;
-         dlg.DoPopup();
+         ActiveAlertsDlg.Default.DoPopup();
       }
 
       private void About_click( object sender,EventArgs e ) {
