@@ -237,20 +237,20 @@ namespace Watchdog
 				if (!failover && ha.State == HAState.Node || failover && ha.State == HAState.None)
 				{
 					backup = ha.Backup;
-					client = new TcpConnect(backup, 4800);
+					client = new TcpConnect(backup, CMC.Port);
 						// The body is the node hostname plus a newline, and Content-Length is that
 						// body's length.
 						request = node + Environment.NewLine;
-						request = "CMCP/1.0 " + (failover ? "2401" : "2402") + Environment.NewLine
-						          + "User-Agent: watchdog" + Environment.NewLine
-						          + string.Format(CultureInfo.InvariantCulture, "Content-Length: {0}", request.Length)
+						request = (failover ? CMC.DoFailover : CMC.DoFailback) + Environment.NewLine
+						          + CMC.UserAgent + Environment.NewLine
+						          + string.Format(CultureInfo.InvariantCulture, CMC.ContentLength, request.Length)
 						          + Environment.NewLine + Environment.NewLine + request;
 					response = client.Connect(request);
 						client.Dispose();
 
 					if (CMCTestpointThread.normalResponse(ref message, response, backup))
 					{
-						if (response.StartsWith("CMCP/1.0 60 Task Queued") || response.StartsWith("CMCP/1.0 104 Duplicated"))
+						if (response.StartsWith(CMC.TaskQueued) || response.StartsWith(CMC.Duplicated))
 						{
 							taskId = CMCTestpointThread.parseTaskID(response);
 	
@@ -260,7 +260,7 @@ namespace Watchdog
 							    ha.State = failover ? HAState.FailoverQueued : HAState.FailbackQueued;
 							    message = String.Format(CultureInfo.CurrentUICulture, failover ? Properties.Resources.CMCDoFailoverQueued : Properties.Resources.CMCDoFailbackQueued, backup, HA.idToDate(taskId));
 						    }
-						    else if (response.StartsWith("CMCP/1.0 104 Duplicated"))
+						    else if (response.StartsWith(CMC.Duplicated))
 						    {
 							    ha.State = failover ? HAState.Node : HAState.None;
 							    message = String.Format(CultureInfo.InvariantCulture, failover ? Properties.Resources.CMCDoFailoverCompleted : Properties.Resources.CMCDoFailbackCompleted, node, backup);
@@ -286,7 +286,7 @@ namespace Watchdog
 						    }
 						    return true;
 						}
-						else if (response.StartsWith("CMCP/1.0 105 Not Found"))
+						else if (response.StartsWith(CMC.NotFound))
 						{
 							message = String.Format(CultureInfo.InvariantCulture,
 							                        Properties.Resources.CMCNotFound, 

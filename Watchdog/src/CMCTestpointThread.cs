@@ -62,15 +62,15 @@ namespace Watchdog
                 alertEmail = supportCMC(version);
                 if (alertEmail)
                 {   // get CMC backup
-                    TcpConnect conn = new TcpConnect(host, 4800);
-                    content = "CMCP/1.0 2253" + Environment.NewLine + "User-Agent: watchdog" + Environment.NewLine + Environment.NewLine;
+                    TcpConnect conn = new TcpConnect(host, CMC.Port);
+                    content = CMC.GetBackups + Environment.NewLine + CMC.UserAgent + Environment.NewLine + Environment.NewLine;
                     response = conn.Connect(content);
                     conn.Dispose();
-                    if (response != null && response.StartsWith("CMCP/1.0 0 OK"))
+                    if (response != null && response.StartsWith(CMC.Ok))
                     {
                         // Skips the status line and the Content-Length header prefix; the braces
                         // in the template add two characters to the skipped length.
-                        backup = response.Substring(("CMCP/1.0 0 OK" + Environment.NewLine + "Content-Length: {0}").Length).Trim();
+                        backup = response.Substring((CMC.Ok + Environment.NewLine + CMC.ContentLength).Length).Trim();
                         // Finds or creates the HA entry for this host and backup before the backup
                         // result is reported.
                         HA ha = checkHATask(backup);
@@ -109,10 +109,10 @@ namespace Watchdog
                                 default:
                                     if (!string.IsNullOrEmpty(taskID))
                                     {
-                                        conn = new TcpConnect(backup, 4800);
+                                        conn = new TcpConnect(backup, CMC.Port);
                                         content = taskID + Environment.NewLine;
-                                        content = "CMCP/1.0 2403" + Environment.NewLine + "User-Agent: watchdog" +
-                                            Environment.NewLine + string.Format(CultureInfo.InvariantCulture, "Content-Length: {0}", content.Length) +
+                                        content = CMC.GetTaskStatus + Environment.NewLine + CMC.UserAgent +
+                                            Environment.NewLine + string.Format(CultureInfo.InvariantCulture, CMC.ContentLength, content.Length) +
                                             Environment.NewLine + Environment.NewLine + content;
                                         response = conn.Connect(content);
                                         conn.Dispose();
@@ -124,7 +124,7 @@ namespace Watchdog
 
                                         // Once the task completes the stored state moves to its
                                         // end state and administrators are e-mailed.
-                                        if (response.StartsWith("CMCP/1.0 61 Task Complete"))
+                                        if (response.StartsWith(CMC.TaskCompleted))
                                         {
                                             setStateOK();
                                             // successfully failover or failback
@@ -145,7 +145,7 @@ namespace Watchdog
                                             sendAlertEmail(message);
                                             break;
                                         }
-                                        else if (response.StartsWith("CMCP/1.0 105 Not Found"))
+                                        else if (response.StartsWith(CMC.NotFound))
                                         {   // reissue failover/failback request
                                             // If re-issuing fails the entry is reset to Normal
                                             // with no task ID, so later pulses stop polling it.
@@ -157,7 +157,7 @@ namespace Watchdog
                                                 break;
                                             }
                                         }
-                                        else if (response.StartsWith("CMCP/1.0 60 Task Queued") || response.StartsWith("CMCP/1.0 104 Duplicated"))
+                                        else if (response.StartsWith(CMC.TaskQueued) || response.StartsWith(CMC.Duplicated))
                                         {   // task queued or duplicated
                                             // Queued or duplicated tasks keep their state and only
                                             // trace the queued time from the task ID.
@@ -186,7 +186,7 @@ namespace Watchdog
                             _state = TestpointState.Warning;
                         }
                     }
-                    else if (response != null && (response.StartsWith("CMCP/1.0 2 No Content") || response.StartsWith("CMCP/1.0 101 Not Supported")))
+                    else if (response != null && (response.StartsWith(CMC.NoContent) || response.StartsWith(CMC.NotSupported)))
                     {   // server has no downloaded backup
                         // remove ha element
                         Config.Default.HAs.Remove(host);
@@ -233,24 +233,24 @@ namespace Watchdog
         {
             string backup = ha.Backup;
             string content = ha.Node + Environment.NewLine;
-            TcpConnect conn = new TcpConnect(backup, 4800);
-            string request = "CMCP/1.0 2405" + Environment.NewLine + "User-Agent: watchdog" +
-                Environment.NewLine + string.Format(CultureInfo.InvariantCulture, "Content-Length: {0}", content.Length) +
+            TcpConnect conn = new TcpConnect(backup, CMC.Port);
+            string request = CMC.GetNodeStatus + Environment.NewLine + CMC.UserAgent +
+                Environment.NewLine + string.Format(CultureInfo.InvariantCulture, CMC.ContentLength, content.Length) +
                 Environment.NewLine + Environment.NewLine + content;
             string response = conn.Connect(request) ?? string.Empty;
             conn.Dispose();
 
-            if (response.StartsWith("CMCP/1.0 70 Failbacked"))
+            if (response.StartsWith(CMC.Failbacked))
             {
                 ha.State = HAState.None;
                 ha.Save();
             }
-            else if (response.StartsWith("CMCP/1.0 71 Failovered"))
+            else if (response.StartsWith(CMC.Failovered))
             {
                 ha.State = HAState.Node;
                 ha.Save();
             }
-            else if (response.StartsWith("CMCP/1.0 60 Task Queued"))
+            else if (response.StartsWith(CMC.TaskQueued))
             {
                 string message = string.Format(CultureInfo.InvariantCulture, Resources.CMCTaskQueued, backup);
                 MyTrace(4, message);
@@ -324,17 +324,17 @@ namespace Watchdog
             if (failover || state == HAState.FailbackQueued)
             {
                 string backup = ha.Backup;
-                TcpConnect conn = new TcpConnect(backup, 4800);
+                TcpConnect conn = new TcpConnect(backup, CMC.Port);
                 string content = host + Environment.NewLine;
-                string request = (failover ? "CMCP/1.0 2401" : "CMCP/1.0 2402") + Environment.NewLine + "User-Agent: watchdog" +
-                     Environment.NewLine + string.Format(CultureInfo.InvariantCulture, "Content-Length: {0}", content.Length) +
+                string request = (failover ? CMC.DoFailover : CMC.DoFailback) + Environment.NewLine + CMC.UserAgent +
+                     Environment.NewLine + string.Format(CultureInfo.InvariantCulture, CMC.ContentLength, content.Length) +
                      Environment.NewLine + Environment.NewLine + content;
                 string response = conn.Connect(request);
                 conn.Dispose();
 
                 if (normalResponse(ref message, response, backup))
                 {
-                    if (response.StartsWith("CMCP/1.0 60 Task Queued") || response.StartsWith("CMCP/1.0 104 Duplicated"))
+                    if (response.StartsWith(CMC.TaskQueued) || response.StartsWith(CMC.Duplicated))
                     {
                         // State is OK even while the task is pending; the stored HA entry tracks
                         // the task.
@@ -347,7 +347,7 @@ namespace Watchdog
                             message = string.Format(CultureInfo.CurrentUICulture, failover ?
                                 Resources.CMCDoFailoverQueued : Resources.CMCDoFailbackQueued, backup, HA.idToDate(taskID));
                         }
-                        else if (response.StartsWith("CMCP/1.0 104 Duplicated"))
+                        else if (response.StartsWith(CMC.Duplicated))
                         {
                             ha.State = failover ? HAState.Node : HAState.None;
                             message = string.Format(CultureInfo.InvariantCulture, failover ?
@@ -358,7 +358,7 @@ namespace Watchdog
                         MyTrace(4, message);
                         return true;
                     }
-                    else if (response.StartsWith("CMCP/1.0 105 Not Found"))
+                    else if (response.StartsWith(CMC.NotFound))
                     {   // failover/failback task not found
                         message = string.Format(CultureInfo.InvariantCulture, Resources.CMCNotFound, backup, response);
                     }
@@ -387,8 +387,8 @@ namespace Watchdog
 
         private string getVersion(string host)
         {
-            TcpConnect conn = new TcpConnect(host, 4800);
-            string request = "CMCP/1.0 GVER" + Environment.NewLine + "User-Agent: watchdog" +
+            TcpConnect conn = new TcpConnect(host, CMC.Port);
+            string request = CMC.GetVersion + Environment.NewLine + CMC.UserAgent +
                 Environment.NewLine + Environment.NewLine;
             string response = conn.Connect(request);
             conn.Dispose();
@@ -413,7 +413,7 @@ namespace Watchdog
             // Compared as numbers, so "10.0" ranks above "2.1.00"; a text that is no version
             // (an error) is not supported.
             Version number;
-            return Version.TryParse(version, out number) && number > new Version("2.1.00");
+            return Version.TryParse(version, out number) && number > new Version(CMC.SupportedVersion);
         }
 
         public static bool normalResponse(ref string message, string response, string host)
@@ -425,7 +425,7 @@ namespace Watchdog
                 TraceHelp.Default.Write(TraceHelp.Channel.TestpointPlugin, 1, message);
                 return false;
             }
-            if (response.StartsWith("CMCP/1.0 101 Not Supported"))
+            if (response.StartsWith(CMC.NotSupported))
             {   // not supported function
                 message = string.Format(CultureInfo.InvariantCulture, Resources.CMCNotSupported, host);
                 TraceHelp.Default.Write(TraceHelp.Channel.TestpointPlugin, 1, message);
@@ -441,16 +441,16 @@ namespace Watchdog
             string taskID = null;
             // Each adds two 2-character line breaks, so a response needs more than status line
             // plus four characters to carry an ID.
-            int duplicatedLength = ("CMCP/1.0 104 Duplicated").Length + 2 + 2;
-            int taskLength = ("CMCP/1.0 60 Task Queued").Length + 2 + 2;
+            int duplicatedLength = CMC.Duplicated.Length + 2 + 2;
+            int taskLength = CMC.TaskQueued.Length + 2 + 2;
 
-            if (response.Length > taskLength && response.StartsWith("CMCP/1.0 60 Task Queued"))
+            if (response.Length > taskLength && response.StartsWith(CMC.TaskQueued))
             {
                 // Takes the 21 characters that end just before the trailing two-character line
                 // break.
                 taskID = response.Substring(response.Length - 21 - 2, 21); // yyyyMMddHHmmss-mmmm, response end with \r\n
             }
-            else if (response.Length > duplicatedLength && response.StartsWith("CMCP/1.0 104 Duplicated"))
+            else if (response.Length > duplicatedLength && response.StartsWith(CMC.Duplicated))
             {
                 taskID = response.Substring(response.Length - 21 - 2, 21); // yyyyMMddHHmmss-mmmm, response end with \r\n
             }
