@@ -143,12 +143,12 @@ namespace Watchdog
             if (test.Run(out message, ref duration))
             {
                 // Uses moniker index 2, beyond the two set by SetMonikerCount.
-                FireUpdated(2, TestpointState.OK, state, message.ToString(), duration);
+                FireUpdated((int)RelIX.SQL_ER_PassedSites, TestpointState.OK, state, message.ToString(), duration);
                 state = TestpointState.OK;
             }
             else
             {
-                FireUpdated(2, TestpointState.Failed, state, message.ToString(), null);
+                FireUpdated((int)RelIX.SQL_ER_PassedSites, TestpointState.Failed, state, message.ToString(), null);
                 state = TestpointState.Failed;
             }
         }
@@ -161,12 +161,12 @@ namespace Watchdog
 
             if (test.Run(out message, ref duration))
             {
-                FireUpdated(0, TestpointState.OK, state, message.ToString(), duration);
+                FireUpdated((int)RelIX.SQL_ER_LastLogTime, TestpointState.OK, state, message.ToString(), duration);
                 state = TestpointState.OK;
             }
             else
             {
-                FireUpdated(0, TestpointState.Failed, state, message.ToString(), null);
+                FireUpdated((int)RelIX.SQL_ER_LastLogTime, TestpointState.Failed, state, message.ToString(), null);
                 state = TestpointState.Failed;
             }
         }
@@ -179,12 +179,12 @@ namespace Watchdog
 
             if (test.Run(out message, ref duration))
             {
-                FireUpdated(1, TestpointState.OK, state, message.ToString(), duration);
+                FireUpdated((int)RelIX.SQL_ER_DB_DiskUsed, TestpointState.OK, state, message.ToString(), duration);
                 state = TestpointState.OK;
             }
             else
             {
-                FireUpdated(1, TestpointState.Failed, state, message.ToString(), null);
+                FireUpdated((int)RelIX.SQL_ER_DB_DiskUsed, TestpointState.Failed, state, message.ToString(), null);
                 state = TestpointState.Failed;
             }
         }
