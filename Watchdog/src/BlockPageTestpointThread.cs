@@ -88,7 +88,7 @@ namespace Watchdog
 								if (Config.Default.EnableHA && has != null && !queueExists(ref message, ref resultState) && isNode(ref resultState))
 								{
 								    // node is working, do HA if needed.
-                                    if ((okCounter = okCounter + 1) >= 1 && !doHA(ref message, ref resultState, false))
+                                    if (++okCounter >= 1 && !doHA(ref message, ref resultState, false))
                                     {
                                         resultState = TestpointState.HA;
                                     }
@@ -164,7 +164,7 @@ namespace Watchdog
 		/// </summary>
 		private void setState()
 		{
-            if ((warnCounter = warnCounter + 1) >= this._opt.FailedStateThreshold)
+            if (++warnCounter >= this._opt.FailedStateThreshold)
             {
                 this._state = TestpointState.Failed;
             }

@@ -48,7 +48,7 @@ namespace Watchdog
                 // Each failure in a row raises the count. Failed is checked before Warning, and
                 // below both thresholds the earlier state is kept. One success resets the count to
                 // Ok.
-                if ((this._warnCounter = this._warnCounter + 1) >= this._opt.FailedStateThreshold)
+                if (++this._warnCounter >= this._opt.FailedStateThreshold)
                 {
                     this._state = TestpointState.Failed;
                 }
