@@ -28,7 +28,7 @@ namespace Watchdog
         /// <summary>
         /// After one node-status query this instance skips it for the rest of its life.
         /// </summary>
-        private bool getNodeStaused = false;
+        private bool nodeStatusQueried = false;
 
         public CMCTestpointThread()
         {
@@ -90,7 +90,7 @@ namespace Watchdog
                         {
                             // Queries node status once so the stored HA state matches the backup
                             // node before task handling.
-                            if (!getNodeStaused)
+                            if (!nodeStatusQueried)
                             {
                                 getNodeStatus(ha, oldState);
                             }
@@ -266,7 +266,7 @@ namespace Watchdog
                 }
                 catch (Exception) { }
             }
-            getNodeStaused = true;
+            nodeStatusQueried = true;
         }
 
         /// <summary>

@@ -33,9 +33,9 @@ namespace Watchdog
         {
 		// State is expected as a string holding an integer; a missing value reads as "0". A
 		// missing Message reads as empty.
-		object o = readValue("State", "0");
+		object state = readValue("State", "0");
 
-		if ( o != null ) return (TestpointState)int.Parse((string)o, CultureInfo.InvariantCulture);
+		if ( state != null ) return (TestpointState)int.Parse((string)state, CultureInfo.InvariantCulture);
 
 		return default(TestpointState);
         }
