@@ -20,8 +20,7 @@ namespace Watchdog
         public UpdateEventArgs(TestpointMoniker mon, TestpointState newState, TestpointState oldState, string msg, Double? value)
         {
             OldState = oldState;
-            Testpoint t = new Testpoint();
-            Current = t;
+            Current = new Testpoint();
             Current.Moniker = mon;
             Current.State = newState;
             Current.Message = msg;
