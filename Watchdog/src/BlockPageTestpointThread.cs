@@ -219,7 +219,7 @@ namespace Watchdog
 			return false;
 		}
 		/// <summary>
-		/// Asks the backup's CMC on port 4800 for a failover (2401), when the HA row is in Backup
+		/// Asks the backup's CMC on port 4800 for a failover (2401), when the HA row is in None
 		/// state, or a failback (2402), when it is in Node state. Returns true once a task is
 		/// queued or already done, and the row is saved.
 		/// </summary>

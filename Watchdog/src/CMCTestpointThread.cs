@@ -312,8 +312,8 @@ namespace Watchdog
 
         /// <summary>
         /// Sends 2401 for failover or 2402 for failback and returns true only on Task Queued or
-        /// Duplicated. A state other than Failovering or Failbacking returns false with no request
-        /// sent.
+        /// Duplicated. A state other than FailoverQueued or FailbackQueued returns false with no
+        /// request sent.
         /// </summary>
         private bool doHA(ref string message, HA ha)
         {
