@@ -1,7 +1,0 @@
-using MySql.Data.MySqlClient;
-
-using Watchdog.DB;
-
-namespace Watchdog.DB
-{
-}
