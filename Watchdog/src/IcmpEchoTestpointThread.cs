@@ -49,7 +49,7 @@ namespace Watchdog
 				{
 					// The failed threshold is checked first, so it wins when both are reached.
 					// With Warning 2 and Failed 3, the first failure keeps the prior state, the
-					// second gives Warning and the third Critical.
+					// second gives Warning and the third Failed.
 					if ((++_warningCount) >= _opt.FailedStateThreshold)
 					{
 						_state = TestpointState.Failed;
