@@ -278,13 +278,13 @@ namespace Watchdog
                     LibWatchdog.TcpConnect tcpConnect = new LibWatchdog.TcpConnect(backup,
                         CMC.Port);
 
-                    string message2 = host + Environment.NewLine;
+                    string content = host + Environment.NewLine;
                     // Content-Length counts the host name plus the line break. Example: "fw1" with
                     // CRLF gives 5.
                     string request = (failover ? CMC.DoFailover : CMC.DoFailback) + Environment.NewLine +
 				                     CMC.UserAgent + Environment.NewLine +
-				                     string.Format(CultureInfo.InvariantCulture, CMC.ContentLength, message2.Length) + Environment.NewLine + Environment.NewLine +
-				                     message2;
+				                     string.Format(CultureInfo.InvariantCulture, CMC.ContentLength, content.Length) + Environment.NewLine + Environment.NewLine +
+				                     content;
 
                     string response = tcpConnect.Connect(request);
                     tcpConnect.Dispose();

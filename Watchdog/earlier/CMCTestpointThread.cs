@@ -43,7 +43,7 @@ namespace Watchdog
 
             string version = getVersion(host);
 
-            bool hasSent = false;
+            bool alertEmail = false;
             // A null reply, or one starting with "10065", is treated as a connection failure. The
             // counter is only raised below, so Failed is reached after failedStateThreshold non-OK
             // pulses.
@@ -59,10 +59,10 @@ namespace Watchdog
             }
             else
             {
-                // hasSent is true only when the version passed supportCMC. Later alert e-mails are
-                // gated on it.
-                hasSent = supportCMC(version);
-                if (hasSent)
+                // alertEmail is true only when the version passed supportCMC. Later alert e-mails
+                // are gated on it.
+                alertEmail = supportCMC(version);
+                if (alertEmail)
                 {
                     LibWatchdog.TcpConnect tcpConnect = new LibWatchdog.TcpConnect(host, CMC.Port);
 
@@ -115,11 +115,11 @@ namespace Watchdog
                                     {
                                         tcpConnect = new LibWatchdog.TcpConnect(backup, CMC.Port);
 
-                                        string request2 = taskId + Environment.NewLine;
+                                        string content = taskId + Environment.NewLine;
                                         request = CMC.GetTaskStatus + Environment.NewLine +
                                                   CMC.UserAgent + Environment.NewLine +
-                                                  string.Format(CultureInfo.InvariantCulture, CMC.ContentLength, request2.Length) + Environment.NewLine + Environment.NewLine +
-                                                  request2;
+                                                  string.Format(CultureInfo.InvariantCulture, CMC.ContentLength, content.Length) + Environment.NewLine + Environment.NewLine +
+                                                  content;
 
                                         response = tcpConnect.Connect(request);
                                         tcpConnect.Dispose();
@@ -224,7 +224,7 @@ namespace Watchdog
                 ++this._warnCounter >= CMCTestpointThread.failedStateThreshold)
             {
                 this._state = LibWatchdog.TestpointState.Failed;
-                if (hasSent)
+                if (alertEmail)
                 {
                     this.sendAlertEmail(message);
                 }
@@ -246,11 +246,11 @@ namespace Watchdog
             
             LibWatchdog.TcpConnect tcpConnect = new LibWatchdog.TcpConnect(host, CMC.Port);
 
-            string request2 = ha.Node + Environment.NewLine;
+            string content = ha.Node + Environment.NewLine;
             request = CMC.GetNodeStatus + Environment.NewLine +
                       CMC.UserAgent + Environment.NewLine +
-                      string.Format(CultureInfo.InvariantCulture, CMC.ContentLength, request2.Length) + Environment.NewLine + Environment.NewLine +
-                      request2;
+                      string.Format(CultureInfo.InvariantCulture, CMC.ContentLength, content.Length) + Environment.NewLine + Environment.NewLine +
+                      content;
 
             string response = tcpConnect.Connect(request) ?? string.Empty;
             tcpConnect.Dispose();
@@ -338,11 +338,11 @@ namespace Watchdog
                 LibWatchdog.TcpConnect tcpConnect = new LibWatchdog.TcpConnect(backup,
                     CMC.Port);
 
-                string message2 = host + Environment.NewLine;
+                string content = host + Environment.NewLine;
                 string request = (failover ? CMC.DoFailover : CMC.DoFailback) + Environment.NewLine +
 								 CMC.UserAgent + Environment.NewLine +
-								 string.Format(CultureInfo.InvariantCulture, CMC.ContentLength, message2.Length) + Environment.NewLine + Environment.NewLine +
-								 message2;
+								 string.Format(CultureInfo.InvariantCulture, CMC.ContentLength, content.Length) + Environment.NewLine + Environment.NewLine +
+								 content;
 
                 string response = tcpConnect.Connect(request);
                 tcpConnect.Dispose();
@@ -465,15 +465,15 @@ namespace Watchdog
         {
             string taskId = null;
             // Only replies more than 4 characters longer than the status line are parsed.
-            int min1 = CMC.TaskQueued.Length + 4;
-            int min2 = CMC.Duplicated.Length + 4;
-            if (response.Length > min1 && response.StartsWith(CMC.TaskQueued))
+            int taskLength = CMC.TaskQueued.Length + 4;
+            int duplicatedLength = CMC.Duplicated.Length + 4;
+            if (response.Length > taskLength && response.StartsWith(CMC.TaskQueued))
             {
                 // The ID is taken as the 21 characters just before the last two. Example: a reply
                 // ending in a 21-character ID plus CRLF.
                 taskId = response.Substring(response.Length - 21 - 2, 21);
             }
-            else if (response.Length > min2 && response.StartsWith(CMC.Duplicated))
+            else if (response.Length > duplicatedLength && response.StartsWith(CMC.Duplicated))
             {
                 taskId = response.Substring(response.Length - 21 - 2, 21);
             }
