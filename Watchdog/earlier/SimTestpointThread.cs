@@ -24,9 +24,9 @@ namespace Watchdog {
 
         TestpointState getRegistryState() {
             // State must be a string value holding an integer; when it is missing, "0" is used.
-            object v = _reg.GetValue("State", "0");
-            if (v != null) {
-                return (TestpointState)int.Parse((string)v, CultureInfo.InvariantCulture);
+            object state = _reg.GetValue("State", "0");
+            if (state != null) {
+                return (TestpointState)int.Parse((string)state, CultureInfo.InvariantCulture);
             }
             else
                 return default(TestpointState);
