@@ -32,9 +32,9 @@ namespace Watchdog
 			if (count == _monikers.Length)
 				return; // No change.
 
-			TestpointMoniker[] newm = new TestpointMoniker[count];
-			Array.Copy(_monikers, newm, Math.Min(count, _monikers.Length));
-			_monikers = newm;
+			TestpointMoniker[] newMonikers = new TestpointMoniker[count];
+			Array.Copy(_monikers, newMonikers, Math.Min(count, _monikers.Length));
+			_monikers = newMonikers;
 		}
 
 		public Thread Thread
