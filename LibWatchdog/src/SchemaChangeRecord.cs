@@ -264,7 +264,7 @@ namespace LibWatchdog
 
             //add an empty one to avoid comparing problems
             records.Add(
-                new SchemaChangeRecord((int)-1, String.Empty)
+                new SchemaChangeRecord(-1, String.Empty)
             );
 
             // The list is sorted newest first by SchemaChangeID using this struct's own comparer,
