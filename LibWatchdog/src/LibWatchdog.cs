@@ -300,7 +300,7 @@ namespace LibWatchdog
 			}
 			catch( Exception x )
 			{
-				TraceHelp.Default.Write( TraceHelp.Channel.Testpoint, 1, x.Message );
+				TraceHelp.Default.Write( TraceHelp.Channel.Testpoint, TraceHelp.Event.Error, x.Message );
 			}
 			return false;
 		}
