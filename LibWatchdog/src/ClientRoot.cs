@@ -102,8 +102,7 @@ namespace LibWatchdog
           ChannelServices.RegisterChannel(chan, false);
         }
         //simply get the object from the server's well know name
-        object o = Activator.GetObject(typeof(ClientRoot), "ipc://" + ChannelName);
-        return (ClientRoot)o;
+        return (ClientRoot)Activator.GetObject(typeof(ClientRoot), "ipc://" + ChannelName);
       }
     }
 

@@ -148,8 +148,7 @@ namespace LibWatchdog
         {
             // This uses the _cfg given at construction, while CreateOrUpdate reads Config.Default.
             Host fhost = _cfg.Hosts.FindByHostAddress(hostAddress);
-            ProductTypeDefinition productDef = ProductTypeDefinition.GetByType(fhost.Type);
-            return productDef;
+            return ProductTypeDefinition.GetByType(fhost.Type);
         }
 
         /// <summary>

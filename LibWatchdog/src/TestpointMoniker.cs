@@ -94,8 +94,7 @@ namespace LibWatchdog
 
         public static TestpointMoniker ParseCreate(string txt)
         {
-            TestpointMoniker ret = new TestpointMoniker(txt);
-            return ret;
+            return new TestpointMoniker(txt);
         }
 
 
