@@ -37,7 +37,7 @@ namespace LibWatchdog
       set { _default = value; }
     }
 
-    private bool onPulse(object v, int elapsed)
+    private bool onPulse(object state, int elapsed)
     {
       //if it's 5 minutes, flush the queue
       if (elapsed > QUEUE_FLUSH_INTERVAL * 60 * 1000) {
