@@ -73,10 +73,10 @@ namespace LibWatchdog
             // An empty match returns null, never an empty array.
             if (numrows > 0)
             {
-                HA[] allBk = new HA[numrows];
+                HA[] matches = new HA[numrows];
                 for (int i = 0; i < numrows; i++)
-                { allBk[i] = new HA(rows[i]); }
-                return allBk;
+                { matches[i] = new HA(rows[i]); }
+                return matches;
             }
             return null;
         }
