@@ -22,13 +22,13 @@ namespace LibWatchdog
         // Async pattern mail item
         private class MailItem
         {
+            public string Subject;
+            public string Body;
+            public SendCompletionHandler Callback;
             /// <summary>
             /// Only the worker thread writes ResultMessage, and the callback reads it on that same
             /// thread.
             /// </summary>
-            public string Subject;
-            public string Body;
-            public SendCompletionHandler Callback;
             public string ResultMessage;
         }
 
