@@ -167,7 +167,7 @@ namespace Watchdog
 			}
 			// The slot index is the class offset from SqlTar (106). SqlTar itself goes to
 			// Monikers[0].
-			ttTp.Monikers[(int)t.TestpoingClass - 106] = t;
+			ttTp.Monikers[t.TestpoingClass - TestpointClass.SQL_TAR_DBStatus] = t;
 			if (isNewThread == false) return null;
 
 			return ttTp;
@@ -189,7 +189,7 @@ namespace Watchdog
 			}
 			// The slot index is the class offset from the first SqlER class (103). For example,
 			// class 105 goes to Monikers[2].
-			ttTp.Monikers[(int)t.TestpoingClass - 103] = t;
+			ttTp.Monikers[t.TestpoingClass - TestpointClass.SQL_ER_LastLogTime] = t;
 			if (isNewThread == false) return null;
 
 			return ttTp;
